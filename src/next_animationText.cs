@@ -1,0 +1,65 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+public class next_animationText : MonoBehaviour
+{
+	public String Text;
+	private bool _lock_;
+	private String temp_s;
+	private int temp_index=0;
+	private TextMesh textmesh;
+	private GameObject next_recto;
+	private GameObject next_verso;
+	private GameObject twistPivot;
+
+	void Start ()
+	{
+		textmesh= GetComponent<TextMesh>();
+		next_recto= GameObject.Find("next_recto");
+		next_verso= GameObject.Find("next_verso");
+		twistPivot= GameObject.Find("twistPivot");
+	}
+	
+	/// <summary>
+	/// Types Text one character every 0.2 s, holds the full text for 1 s, then blanks it and starts
+	/// over. The wait coroutine's lock paces the steps.
+	/// </summary>
+	void Update ()
+	{
+		if(gameObject.activeSelf)
+		{
+			if(!_lock_)
+			{
+				if(temp_index <= Text.Length)
+				{
+					temp_s= Text.Substring(0,temp_index);
+				}
+				else
+				{
+					temp_s= String.Empty;
+					temp_index=0;
+				}
+	
+				if(temp_index == Text.Length)
+				{
+				StartCoroutine(wait(1f));
+				}
+				else
+				{
+					StartCoroutine(wait(0.2f));
+				}
+				temp_index++;
+				textmesh.text=temp_s;
+			}
+		}
+	}
+
+
+	private IEnumerator wait(float sec)
+	{
+		_lock_=true;
+		yield return new WaitForSeconds(sec);
+		_lock_=false;
+	}
+}
