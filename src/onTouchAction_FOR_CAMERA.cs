@@ -187,7 +187,7 @@ public class onTouchAction_FOR_CAMERA : MonoBehaviour
 
 					listOfScripts.Clear(); 
 
-					if (OARelation.thingToRun == thingToRun_enum.allScripts || OARelation.thingToRun == thingToRun_enum.allActiveScripts) 
+					if (OARelation.thingToRun == thingToRun_enum.allScripts || OARelation.thingToRun == thingToRun_enum.allActiveScripts || OARelation.thingToRun == thingToRun_enum.namesScript) 
 
 					{ 
 

@@ -152,7 +152,7 @@ void Start(){
 		                    // 0, 1 or 2 characters.
 		                    if(Random.value > 0.5f)
 		                    {
-		                    	random = Random.Range(0, listObjects_inHouse.Count - 1);
+		                    	random = Random.Range(0, listObjects_inHouse.Count);
 								
 		                        newInstance = (GameObject)Instantiate(characterToInstanciate);
 		                        newInstance.transform.parent = listObjects_inHouse[random].transform;
@@ -204,7 +204,7 @@ void Start(){
 		                {
 		                        if(Random.value > 0.5f)
 		                        {
-		                        	random = Random.Range(0, listObjects_onTheRoof.Count - 1);
+		                        	random = Random.Range(0, listObjects_onTheRoof.Count);
 									
 		                            newInstance = (GameObject)Instantiate(characterToInstanciate);
 		                            newInstance.transform.parent = listObjects_onTheRoof[random].transform;
@@ -248,7 +248,7 @@ void Start(){
 		                {
 		                        if(Random.value > 0.5f)
 		                        {
-		                        	random = Random.Range(0, listObjects_throughTheWindow.Count - 1);
+		                        	random = Random.Range(0, listObjects_throughTheWindow.Count);
 									
 		                            newInstance = (GameObject)Instantiate(characterToInstanciate);
 		                            newInstance.transform.parent = listObjects_throughTheWindow[random].transform;
@@ -292,7 +292,7 @@ void Start(){
 		                {
 		                        if(Random.value > 0.5f)
 		                        {
-		                        	random = Random.Range(0, listObjects_underHouse.Count - 1);
+		                        	random = Random.Range(0, listObjects_underHouse.Count);
 									
 		                            newInstance = (GameObject)Instantiate(characterToInstanciate);
 		                            newInstance.transform.parent = listObjects_underHouse[random].transform;

@@ -132,7 +132,7 @@ public class randomCharacter_v1 : MonoBehaviour
 				// twice.
 				if(numberSelected_inHouse<random_inHouse_max && Random.value>0.5f)
 				{
-					random= Random.Range(0,listObjects_inHouse.Count-1);
+					random= Random.Range(0,listObjects_inHouse.Count);
 					listObjects_inHouse[random].SetActive(true);
 					((MeshRenderer)listObjects_inHouse[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
 					((MeshRenderer)listObjects_inHouse[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
@@ -155,7 +155,7 @@ public class randomCharacter_v1 : MonoBehaviour
 			{
 				if(numberSelected_onTheRoof<random_onTheRoof_max && Random.value>0.5f)
 				{
-					random= Random.Range(0,listObjects_onTheRoof.Count -1);
+					random= Random.Range(0,listObjects_onTheRoof.Count);
 					listObjects_onTheRoof [random].SetActive(true);
 					((MeshRenderer)listObjects_onTheRoof[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
 					((MeshRenderer)listObjects_onTheRoof[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
@@ -175,7 +175,7 @@ public class randomCharacter_v1 : MonoBehaviour
 			{
 				if(numberSelected_throughTheWindow<random_throughTheWindow_max && Random.value>0.5f)
 				{
-					random= Random.Range(0,listObjects_throughTheWindow.Count -1);
+					random= Random.Range(0,listObjects_throughTheWindow.Count);
 					listObjects_throughTheWindow [random].SetActive(true);
 					((MeshRenderer)listObjects_throughTheWindow[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
 					((MeshRenderer)listObjects_throughTheWindow[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
@@ -195,7 +195,7 @@ public class randomCharacter_v1 : MonoBehaviour
 			{
 				if(numberSelected_underHouse<random_underHouse_max && Random.value>0.5f)
 				{
-					random= Random.Range(0,listObjects_underHouse.Count -1);
+					random= Random.Range(0,listObjects_underHouse.Count);
 					listObjects_underHouse [random].SetActive(true);
 					((MeshRenderer)listObjects_underHouse[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
 					((MeshRenderer)listObjects_underHouse[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
