@@ -128,11 +128,11 @@ public class onTouchAction_fixObjectInSpace : MonoBehaviour, IonTouchAction
 
 			{ 
 
-				// The parent saved and moved here is this component's own transform, while the
-				// name tag goes on objectToFix.
-				objectToManage.placeInHierarchy = this.transform.parent;
+				// The object to fix keeps its world place under the group; its parent is saved for
+				// UnderARControl.
+				objectToManage.placeInHierarchy = objectToManage.objectToFix.transform.parent;
 
-				this.transform.parent = tempGroupForFixObjectsInSpace.transform;
+				objectToManage.objectToFix.transform.parent = tempGroupForFixObjectsInSpace.transform;
 
 				objectToManage.originalName = objectToManage.objectToFix.name; 
 
@@ -158,7 +158,7 @@ public class onTouchAction_fixObjectInSpace : MonoBehaviour, IonTouchAction
 
 			// GameObject.Find only sees active objects, so an inactive fixed object is never
 			// restored.
-			if (GameObject.Find(objectToManage.objectToFix.name + "_tempName_objFixedInSpace_" + objectToManage.objectID) != null) 
+			if (GameObject.Find(objectToManage.originalName + "_tempName_objFixedInSpace_" + objectToManage.objectID) != null) 
 
 			{ 
 

@@ -62,6 +62,11 @@ public abstract class Scene : IDisposable
         Player.Frame();
     }
 
+    protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
+    {
+        Assert.True((expected - actual).magnitude < tolerance, "expected " + expected + ", got " + actual);
+    }
+
     protected static bool Shown(string text)
     {
         return Player.drawn.Exists(d => d.text == text);
