@@ -73,6 +73,11 @@ public class DragObjects : MonoBehaviour {
 		// Drag the object
 		if (down && pickedObject != null)  
 		{
+			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			float enter = 0.0f;
+			detectionPlane.Raycast(ray, out enter);
+			planePoint = ray.GetPoint(enter);
+
 			// Moves the object by the change in the plane point, then records that point so each
 			// frame adds only the new offset.
 			pickedObject.position += planePoint - lastPlanePoint;

@@ -29,7 +29,7 @@ public class changeGravity_forSpecifiedMarker : MonoBehaviour {
 		
 		if (requiredScript == null) {
 			Debug.LogWarning("You must add the component \"detectTheCurrentMarkerBeingTracked\" on any gameObject in your scene (one added automatically) _ error from changeGravity_forSpecifiedMarker");
-			gameObject.AddComponent<detectTheCurrentMarkerBeingTracked>();
+			requiredScript = gameObject.AddComponent<detectTheCurrentMarkerBeingTracked>();
 		}
 	}
 

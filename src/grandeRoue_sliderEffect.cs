@@ -179,9 +179,7 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 									if (sliderSpeedRatio == 0) { preventZeroDiv = sliderSpeedRatio; sliderSpeedRatio = 1.9283765e+08f; }
 							
 								
-									// Always reads the z component, whatever sliderTranslationAxis
-									// is set to.
-									impulseForce = ConvertRange( temp_vec.z/sliderSpeedRatio     *targetSpeedRatio, sliderBoundaries.x, sliderBoundaries.y, targetBoundaries.x, targetBoundaries.y);
+									impulseForce = ConvertRange( temp_vec[(int)sliderTranslationAxis]/sliderSpeedRatio     *targetSpeedRatio, sliderBoundaries.x, sliderBoundaries.y, targetBoundaries.x, targetBoundaries.y);
 
 									if(sliderSpeedRatio == 1.9283765e+08f) sliderSpeedRatio = preventZeroDiv;
 							

@@ -213,13 +213,14 @@ namespace UnityEngine
         {
             get
             {
-                double m12 = 2 * (y * z - w * x);
-                double ex = Math.Asin(Math.Max(-1, Math.Min(1, -m12)));
+                double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
+                double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
+                double ex = Math.Atan2(-m12, cosX);
                 double ey, ez;
-                if (Math.Abs(m12) < 0.99999)
+                if (cosX > 1e-6)
                 {
                     ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                    ez = Math.Atan2(m10, m11);
                 }
                 else
                 {
