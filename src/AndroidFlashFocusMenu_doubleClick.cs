@@ -46,6 +46,8 @@ public class AndroidFlashFocusMenu_doubleClick : MonoBehaviour {
         datetime_SantaClaus2_trigger = new System.DateTime(2014,1,1);
 
         AndroidFlashFocusMenu_doubleClick.datetime_now = System.DateTime.UtcNow;
+
+        enable2ndSantaClaus = datetime_now >= datetime_SantaClaus2_trigger;
     }
 
     public void OnApplicationPause(bool pause)
