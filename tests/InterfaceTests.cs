@@ -78,7 +78,10 @@ public class InterfaceTests : Scene
 
         string program = Path.Combine(dataPath, "program.sh");
         File.WriteAllText(program, "#!/bin/sh\ntouch '" + dataPath + "/ran'\n");
-        File.SetUnixFileMode(program, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        if (!System.OperatingSystem.IsWindows())
+        {
+            File.SetUnixFileMode(program, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        }
         button.applicationName_adresse = program;
         button.buttonAction = GUI_actionButton.buttonAction_enum.run_external_application;
         Press();
