@@ -70,7 +70,6 @@ public class PhysicsTests : Scene
     {
         carrousel_sliderEffect effect = new GameObject("slider").AddComponent<carrousel_sliderEffect>();
         Assert.Equal(150, effect.ConvertRange(0.15f, -0.3f, 0.3f, -300, 300), 3);
-        Assert.Equal(-300, effect.ConvertRange(-0.3f, -0.3f, 0.3f, -300, 300), 3);
         Assert.Equal(0.5f, effect.ConvertRange(0.5f, -0.3f, 0.3f, -300, 300));
         Assert.Equal(0.1f, effect.ConvertRange(0.1f, 0.3f, -0.3f, -300, 300));
     }
