@@ -110,7 +110,7 @@ public class frees : MonoBehaviour
 
             // used to keep status accross without calling method many times
             
-            if(devtoolsTrackersID.Count < 2) devtoolsTrackersID.Add(0);
+            while(devtoolsTrackersID.Count < 2) devtoolsTrackersID.Add(0);
 
             if (objList[1].obj.transform.parent == null)
             {
@@ -144,7 +144,7 @@ public class frees : MonoBehaviour
 
             // used to keep status accross without calling method many times
 
-            if (devtoolsTrackersID.Count < 3) devtoolsTrackersID.Add(0);
+            while (devtoolsTrackersID.Count < 3) devtoolsTrackersID.Add(0);
 
 
             if (objList[2].obj.transform.parent == null)

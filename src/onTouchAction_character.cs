@@ -6,11 +6,13 @@ public class onTouchAction_character : MonoBehaviour, IonTouchAction {
                 private ParticleSystem partSyst;
                 
                 /// <summary>
-                /// Adds one point to the shared score and hides the caught character until
-                /// randomCharacter re-enables its renderers on the next spawn.
+                /// Adds one point to the score of the catch game that is playing (randomCharacter or
+                /// randomCharacter_v1) and hides the caught character until that game re-enables its
+                /// renderers on the next spawn.
                 /// </summary>
                 public void actionToRun(){
                                 randomCharacter.points++;
+                                randomCharacter_v1.points++;
 								
                                 transform.parent.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>().enabled = false;
                                 transform.parent.FindChild("chapeau_perso").GetComponent<MeshRenderer>().enabled = false;

@@ -77,28 +77,15 @@ public class onTouchAction_fixObjectInSpace : MonoBehaviour, IonTouchAction
 		// Slot 0 keeps the tracker ID returned by devtools so later touches update the same entry.
 		devtoolsTrackersID[0] = devtools.tracksVariable (Application.persistentDataPath, devtoolsTrackersID[0], ObjectToTrack_POI_enum.textOnly); 
 
+		// Each helper walks the whole list once: UnderARControl restores the fixed objects (flag
+		// true), fixInSpace fixes the others (flag false); then every flag flips.
+		UnderARControl();	// AND unfreez 
+
+		fixInSpace();	//fix 
+
 		foreach (objectToManage_class objectToManage in listOfObjectsToFixeInSpace) 
 
 		{ 
-
-			// Acts on the value before it flips on the last line of the loop, once per list entry.
-			if (objectToManage.freeFromARMarker)	// AND unfreez 
-
-			{ 
-
-				// Both helpers walk the whole list themselves, so with several entries they run
-				// once per entry.
-				UnderARControl(); 
-
-			} 
-
-			else	//fix 
-
-			{ 
-
-				fixInSpace(); 
-
-			}
 
 			objectToManage.freeFromARMarker = !objectToManage.freeFromARMarker; 
 

@@ -108,10 +108,7 @@ public class randomCharacter_v1 : MonoBehaviour
 			{
 				StopCoroutine("countDown");
 			}
-			else
-			{
-				StartCoroutine(countDown());
-			}
+			StartCoroutine(countDown());
 		}
 
 		// A new batch spawns only after the previous batch's runAnimations has released

@@ -168,6 +168,7 @@ public class InterfaceTests : Scene
     [Fact]
     public void J28_Frees()
     {
+        new GameObject("debug").AddComponent<devtools>();
         GameObject arCamera = new GameObject("ARCamera", typeof(QCARBehaviour), typeof(TrackerEventHandler));
         frees panel = arCamera.AddComponent<frees>();
         GameObject card = new GameObject("card");
@@ -184,6 +185,11 @@ public class InterfaceTests : Scene
         Player.Frame();
         Assert.Single(qcar.handlers);
 
+        Player.Click("Violet");
+        Player.Frame();
+        Player.Frame();
+        Assert.Null(panel.objList[2].obj.transform.parent);
+        Assert.Equal("violet : \tfixed\r\n", DebugText());
         Player.Click("Jaune");
         Player.Frame();
         Assert.Null(yellow.transform.parent);

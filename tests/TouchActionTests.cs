@@ -90,22 +90,34 @@ public class TouchActionTests : Scene
         new GameObject("debug").AddComponent<devtools>();
         GameObject button = Touchable(touch, "button", Vector3.zero);
         onTouchAction_fixObjectInSpace fix = button.AddComponent<onTouchAction_fixObjectInSpace>();
-        GameObject card = new GameObject("card");
-        GameObject ride = new GameObject("ride");
-        ride.transform.parent = card.transform;
-        ride.transform.position = new Vector3(2, 3, 4);
-        fix.listOfObjectsToFixeInSpace.Add(new onTouchAction_fixObjectInSpace.objectToManage_class { objectToFix = ride, freeFromARMarker = false });
+        string[] names = { "ride", "carrousel" };
+        GameObject[] cards = new GameObject[2], rides = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            cards[i] = new GameObject("card");
+            rides[i] = new GameObject(names[i]);
+            rides[i].transform.parent = cards[i].transform;
+            rides[i].transform.position = new Vector3(2, 3, 4 + i);
+            fix.listOfObjectsToFixeInSpace.Add(new onTouchAction_fixObjectInSpace.objectToManage_class { objectToFix = rides[i], freeFromARMarker = false });
+        }
         Player.Frame();
 
         Tap(button);
-        Assert.Equal("tempGroupForFixObjectsInSpace", ride.transform.parent.name);
-        Assert.Equal("ride_tempName_objFixedInSpace_0", ride.name);
-        Near(new Vector3(2, 3, 4), ride.transform.position);
+        cards[1].transform.position = new Vector3(5, 0, 0);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Equal("tempGroupForFixObjectsInSpace", rides[i].transform.parent.name);
+            Assert.Equal(names[i] + "_tempName_objFixedInSpace_0", rides[i].name);
+            Near(new Vector3(2, 3, 4 + i), rides[i].transform.position);
+        }
         Assert.Null(button.transform.parent);
         Assert.Contains(dataPath, DebugText());
         Tap(button);
-        Assert.Same(card.transform, ride.transform.parent);
-        Assert.Equal("ride", ride.name);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Same(cards[i].transform, rides[i].transform.parent);
+            Assert.Equal(names[i], rides[i].name);
+        }
     }
 
     [Fact]

@@ -101,21 +101,32 @@ public class TouchGameTests : Scene
         GameObject character = Character("personnage", new Vector3(0, 1, 0));
         character.SetActive(false);
         game.listObjects_inHouse.Add(character);
-        Card("10x15_carte_postale_marche_HD");
+        TrackableBehaviour card = Card("10x15_carte_postale_marche_HD");
         Run(0.1f);
         Assert.True(Shown("Temps restant : 60"));
-        Assert.Contains(arCamera.GetComponent<onTouchAction_FOR_CAMERA>().objectActionRelation_list, e => e.gameObject == character.transform.FindChild("Cube").gameObject);
+        GameObject cube = character.transform.FindChild("Cube").gameObject;
+        Assert.Contains(arCamera.GetComponent<onTouchAction_FOR_CAMERA>().objectActionRelation_list, e => e.gameObject == cube);
 
-        bool switchedOn = false, switchedOff = false;
-        for (int i = 0; i < 1000 && !switchedOff; i++)
+        for (int i = 0; i < 1000 && !character.activeSelf; i++)
         {
             Player.Frame();
-            switchedOn |= character.activeSelf;
-            switchedOff = switchedOn && !character.activeSelf;
         }
-        Assert.True(switchedOff);
+        Tap(cube);
+        Assert.True(Shown("Points : 1"));
+        for (int i = 0; i < 1000 && character.activeSelf; i++)
+        {
+            Player.Frame();
+        }
+        Assert.False(character.activeSelf);
+
+        card.CurrentStatus = TrackableBehaviour.Status.NOT_FOUND;
+        Run(2);
+        card.CurrentStatus = TrackableBehaviour.Status.TRACKED;
+        Run(3);
+        Assert.InRange(int.Parse(Label("Temps restant : ").Substring(16)), 56, 58);
 
         Run(61, 0.1f);
+        Assert.True(Shown("Vous avez fait :\n1 points"));
         Assert.True(Shown("J'y vais ..."));
         Assert.True(Shown("Scores RAZ"));
         Assert.Equal(2, Player.drawn.FindAll(d => d.kind == "Button" && d.text == "interface_button").Count);
