@@ -1,9 +1,13 @@
 // Small working replacement of iTween (tweening library), written from its callers: animates position, rotation and scale over simulated time.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
-/// <summary>Each call adds one tween to the target; several may run on one object.</summary>
+/// <summary>
+/// Each call adds one tween to the target; several may run on one object. A tween of the same type and
+/// method as a running one replaces it, or is dropped when all its arguments are the same.
+/// </summary>
 public class iTween : MonoBehaviour
 {
     public enum EaseType
@@ -41,8 +45,10 @@ public class iTween : MonoBehaviour
     LoopType loop;
     string oncomplete;
     bool begun;
+    bool ended;
     Vector3 from;
     Vector3 to;
+    Vector3 applied;
 
     /// <summary>Pairs of key and value; keys are case-insensitive.</summary>
     public static Hashtable Hash(params object[] args)
@@ -60,6 +66,7 @@ public class iTween : MonoBehaviour
         Launch(target, Kind.MoveTo, args);
     }
 
+    /// <summary>Along the object's own axes, step by step.</summary>
     public static void MoveBy(GameObject target, Hashtable args)
     {
         Launch(target, Kind.MoveBy, args);
@@ -70,7 +77,7 @@ public class iTween : MonoBehaviour
         Launch(target, Kind.RotateTo, args);
     }
 
-    /// <summary>In degrees.</summary>
+    /// <summary>In whole turns (x 360 degrees), about the object's own axes, step by step.</summary>
     public static void RotateBy(GameObject target, Hashtable args)
     {
         Launch(target, Kind.RotateBy, args);
@@ -89,13 +96,25 @@ public class iTween : MonoBehaviour
 
     static void Launch(GameObject target, Kind kind, Hashtable args)
     {
+        foreach (iTween running in target.GetComponents<iTween>())
+        {
+            if (running.kind == kind && !running.ended)
+            {
+                if (running.args.Count == args.Count && args.Keys.Cast<object>().All(key => Equals(args[key], running.args[key])))
+                {
+                    return;
+                }
+                Destroy(running);
+                running.ended = true;
+            }
+        }
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.args = args;
         tween.local = args["islocal"] is bool local && local;
         tween.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1;
         tween.delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0;
-        tween.ease = Parse(args["easetype"], EaseType.linear);
+        tween.ease = Parse(args["easetype"], EaseType.easeOutExpo);
         tween.loop = Parse(args["looptype"], LoopType.none);
         tween.oncomplete = args["oncomplete"] as string;
     }
@@ -107,6 +126,10 @@ public class iTween : MonoBehaviour
 
     void Update()
     {
+        if (ended)
+        {
+            return;
+        }
         elapsed += Time.deltaTime;
         if (elapsed < delay)
         {
@@ -129,9 +152,27 @@ public class iTween : MonoBehaviour
             t %= 2;
             t = t <= 1 ? t : 2 - t;
         }
-        Current = from + (to - from) * Ease(Math.Min(t, 1));
+        float eased = Ease(Math.Min(t, 1));
+        if (kind == Kind.MoveBy || kind == Kind.RotateBy)
+        {
+            Vector3 step = to * eased - applied;
+            applied += step;
+            if (kind == Kind.MoveBy)
+            {
+                transform.position += transform.rotation * step;
+            }
+            else
+            {
+                transform.Rotate(step);
+            }
+        }
+        else
+        {
+            Current = from + (to - from) * eased;
+        }
         if (finished)
         {
+            ended = true;
             Destroy(this);
             if (oncomplete != null)
             {
@@ -140,6 +181,7 @@ public class iTween : MonoBehaviour
         }
     }
 
+    /// <summary>The value that the To variants and ScaleBy set.</summary>
     Vector3 Current
     {
         get
@@ -147,10 +189,8 @@ public class iTween : MonoBehaviour
             switch (kind)
             {
                 case Kind.MoveTo:
-                case Kind.MoveBy:
                     return local ? transform.localPosition : transform.position;
                 case Kind.RotateTo:
-                case Kind.RotateBy:
                     return local ? transform.localEulerAngles : transform.eulerAngles;
                 default:
                     return transform.localScale;
@@ -161,7 +201,6 @@ public class iTween : MonoBehaviour
             switch (kind)
             {
                 case Kind.MoveTo:
-                case Kind.MoveBy:
                     if (local)
                     {
                         transform.localPosition = value;
@@ -172,7 +211,6 @@ public class iTween : MonoBehaviour
                     }
                     break;
                 case Kind.RotateTo:
-                case Kind.RotateBy:
                     if (local)
                     {
                         transform.localEulerAngles = value;
@@ -189,7 +227,7 @@ public class iTween : MonoBehaviour
         }
     }
 
-    /// <summary>The vector argument, or x/y/z; To keeps the values not given, By offsets (ScaleBy multiplies) from the start.</summary>
+    /// <summary>The vector argument, or x/y/z; To keeps the values not given; ScaleBy multiplies the start; MoveBy and RotateBy give the whole step (RotateBy in turns).</summary>
     Vector3 Target()
     {
         string key = kind <= Kind.MoveBy ? "position" : kind <= Kind.RotateBy ? "rotation" : "scale";
@@ -207,7 +245,7 @@ public class iTween : MonoBehaviour
                 amount[i] = Convert.ToSingle(args[axes[i]]);
             }
         }
-        return !by ? amount : kind == Kind.ScaleBy ? Vector3.Scale(from, amount) : from + amount;
+        return kind == Kind.ScaleBy ? Vector3.Scale(from, amount) : kind == Kind.RotateBy ? amount * 360 : amount;
     }
 
     float Ease(float t)

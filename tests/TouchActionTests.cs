@@ -30,16 +30,27 @@ public class TouchActionTests : Scene
         Run(2.1f);
         Near(speed.moveTo, carrousel.transform.position);
 
+        speed.delaiBeforeAnim = 0;
         speed.motionType = onTouchAction_carrouselSpeed.motionType_enum.rotateBy;
-        speed.rotateBy = new Vector3(0, 90, 0);
+        speed.rotateBy = new Vector3(0, 0.25f, 0);
         Tap(button);
-        Run(3);
+        Run(2.1f);
         Near(new Vector3(0, 90, 0), carrousel.transform.localEulerAngles);
+
+        // Own axes: y turned 90 degrees about z is world -x; a second tap while it runs is dropped.
+        carrousel.transform.localEulerAngles = new Vector3(0, 0, 90);
+        speed.motionType = onTouchAction_carrouselSpeed.motionType_enum.moveBy;
+        speed.moveBy = new Vector3(0, 2, 0);
+        Tap(button);
+        Run(0.5f);
+        Tap(button);
+        Run(2.1f);
+        Near(speed.moveTo + new Vector3(-2, 0, 0), carrousel.transform.position);
 
         speed.motionType = onTouchAction_carrouselSpeed.motionType_enum.scaleTo;
         speed.scaleTo = new Vector3(2, 3, 4);
         Tap(button);
-        Run(3);
+        Run(2.1f);
         Near(speed.scaleTo, carrousel.transform.localScale);
     }
 
@@ -255,9 +266,12 @@ public class TouchActionTests : Scene
         character.SetActive(true);
         Assert.Equal(1, body.renderer.materials[1].GetColor("_color").a);
         Assert.Equal(Vector3.zero, character.transform.localScale);
-        Run(1);
+        Run(0.5f);
+        float half = character.transform.localScale.x;
+        Run(0.5f);
         float s = character.transform.localScale.x;
         Assert.InRange(s, 1, 2);
+        Assert.InRange(half / s, 0.96f, 0.98f);
         Near(new Vector3(s, s, s), character.transform.localScale);
         Run(1);
         Near(new Vector3(s, s, s), character.transform.localScale);
@@ -268,15 +282,21 @@ public class TouchActionTests : Scene
     [Fact]
     public void J15_AnimationCheval()
     {
+        GameObject carrousel = new GameObject("carrousel", typeof(Rigidbody));
+        carrousel.rigidbody.useGravity = false;
+        carrousel.AddComponent<animation_carrouselDemarrage>();
         GameObject horse = new GameObject("cheval");
-        horse.transform.position = new Vector3(0, 2, 0);
+        horse.transform.parent = carrousel.transform;
+        horse.transform.localPosition = new Vector3(3, 2, 0);
         horse.AddComponent<animation_cheval>();
         float top = 2, bottomAfterTop = 17;
         for (int i = 0; i < 250; i++)
         {
             Player.Frame();
-            top = System.Math.Max(top, horse.transform.position.y);
-            bottomAfterTop = top > 16.9f ? System.Math.Min(bottomAfterTop, horse.transform.position.y) : bottomAfterTop;
+            float y = horse.transform.localPosition.y;
+            Near(new Vector3(3, y, 0), horse.transform.localPosition);
+            top = System.Math.Max(top, y);
+            bottomAfterTop = top > 16.9f ? System.Math.Min(bottomAfterTop, y) : bottomAfterTop;
         }
         Assert.InRange(top, 16.95f, 17.0001f);
         Assert.InRange(bottomAfterTop, 2, 2.05f);
