@@ -215,14 +215,18 @@ public class InterfaceTests : Scene
         Assert.Same(handler, Assert.Single(arCamera.GetComponent<QCARBehaviour>().handlers));
     }
 
+    /// <summary>Two taps 0.2 s apart, pressed and released over the spot where the menu's Flash button appears.</summary>
     static void DoubleTap()
     {
         Run(0.5f);
-        Player.MouseUp(new Vector3(640, 500, 0));
-        Player.Frame();
-        Run(0.18f);
-        Player.MouseUp(new Vector3(640, 500, 0));
-        Player.Frame();
+        for (int tap = 0; tap < 2; tap++)
+        {
+            Run(0.16f);
+            Player.MouseDown(new Vector3(50, 134, 0));
+            Player.Frame();
+            Player.MouseUp(new Vector3(50, 134, 0));
+            Player.Frame();
+        }
     }
 
     [Fact]
@@ -230,7 +234,10 @@ public class InterfaceTests : Scene
     {
         AndroidFlashFocusMenu_doubleClick menu = new GameObject("menu").AddComponent<AndroidFlashFocusMenu_doubleClick>();
         DoubleTap();
-        Assert.True(Player.drawn.Find(d => d.text == "Flash").rect.y >= Screen.height * 4 / 5);
+        Assert.Equal(new Rect(0, 576, 100, 20), Player.drawn.Find(d => d.text == "Flash").rect);
+        Assert.False(CameraDevice.Instance.torch);
+        Run(0.1f);
+        Assert.True(Shown("Flash"));
         Player.Click("Flash");
         Run(0.04f);
         Assert.True(CameraDevice.Instance.torch);

@@ -49,13 +49,14 @@ public class PhysicsTests : Scene
         effect.target = carrousel;
         Player.Frame();
 
-        Vector3 mouse = PressAndDrag(slider, 1.5f);
-        Near(new Vector3(0, 0, 0.15f), slider.transform.localPosition);
-        Near(new Vector3(0, -150, 0), carrousel.rigidbody.angularVelocity, 0.1f);
+        Vector3 mouse = PressAndDrag(slider, 0.05f);
+        Near(new Vector3(0, 0, 0.005f), slider.transform.localPosition, 0.001f);
+        Near(new Vector3(0, -5, 0), carrousel.rigidbody.angularVelocity, 0.1f);
+        // Held for 1 s at the end of the slider: the spin stays at the cap.
         Player.MouseMove(new Vector3(mouse.x + 10, mouse.y, 0));
-        Player.Frame();
+        Run(1);
         Near(new Vector3(0, 0, 0.3f), slider.transform.localPosition);
-        Near(new Vector3(0, -450, 0), carrousel.rigidbody.angularVelocity, 0.1f);
+        Near(new Vector3(0, -7, 0), carrousel.rigidbody.angularVelocity);
         Player.MouseUp(new Vector3(mouse.x + 10, mouse.y, 0));
         Run(3);
         Near(new Vector3(0.07964759f, -0.05104715f, 0f), slider.transform.localPosition);
@@ -92,8 +93,8 @@ public class PhysicsTests : Scene
         effect.targetBoundaries = new Vector2(-300, 300);
         Player.Frame();
 
-        PressAndDrag(wheel, 1.5f);
-        Near(new Vector3(0, 0, -150), axle.rigidbody.angularVelocity, 0.1f);
+        PressAndDrag(wheel, 0.05f);
+        Near(new Vector3(0, 0, -5), axle.rigidbody.angularVelocity, 0.1f);
         Near(new Vector3(0, 8, 0), wheel.transform.localPosition);
     }
 
@@ -160,12 +161,15 @@ public class PhysicsTests : Scene
     [Fact]
     public void J22_DepthMaskSetRenderQueue()
     {
+        Material shared = new Material();
         GameObject mask = new GameObject("mask", typeof(MeshRenderer));
-        Material[] materials = { new Material(), new Material() };
-        mask.renderer.materials = materials;
+        mask.renderer.materials = new[] { shared, new Material() };
+        GameObject other = new GameObject("other", typeof(MeshRenderer));
+        other.renderer.materials = new[] { shared };
         mask.AddComponent<DepthMask_SetRenderQueue>();
-        Assert.Equal(3000, materials[0].renderQueue);
-        Assert.Equal(2000, materials[1].renderQueue);
+        Assert.Equal(3000, mask.renderer.materials[0].renderQueue);
+        Assert.Equal(2000, mask.renderer.materials[1].renderQueue);
+        Assert.Equal(2000, other.renderer.materials[0].renderQueue);
     }
 
     [Fact]

@@ -67,6 +67,18 @@ public class TouchActionTests : Scene
 
         Tap(button);
         Near(carrousel.transform.up * (motion.force * 0.02f), carrousel.rigidbody.angularVelocity);
+        for (int i = 0; i < 10; i++)
+        {
+            Tap(button);
+        }
+        Assert.Equal(7, carrousel.rigidbody.angularVelocity.magnitude, 3);
+        Run(20);
+        Assert.InRange(carrousel.rigidbody.angularVelocity.magnitude, 2, 3);
+
+        carrousel.rigidbody.isKinematic = true;
+        Vector3 spin = carrousel.rigidbody.angularVelocity;
+        Tap(button);
+        Assert.Equal(spin, carrousel.rigidbody.angularVelocity);
     }
 
     [Fact]

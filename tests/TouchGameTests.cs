@@ -179,7 +179,7 @@ public class TouchGameTests : Scene
         disabled.URL = "disabled";
         disabled.enabled = false;
         GameObject body = new GameObject("body", typeof(Rigidbody));
-        body.rigidbody.isKinematic = true;
+        body.rigidbody.useGravity = false;
         listed.AddComponent<onTouchAction_motionAnimation>().target = body;
         GameObject child = new GameObject("child", typeof(BoxCollider));
         child.transform.parent = listed.transform;

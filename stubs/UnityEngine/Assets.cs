@@ -202,6 +202,17 @@ namespace UnityEngine
     {
         public int renderQueue = 2000;
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal Renderer owner;
+
+        internal Material Copy(Renderer newOwner)
+        {
+            Material copy = new Material { renderQueue = renderQueue, owner = newOwner };
+            foreach (KeyValuePair<string, Color> color in colors)
+            {
+                copy.colors[color.Key] = color.Value;
+            }
+            return copy;
+        }
 
         public void SetColor(string propertyName, Color color)
         {
@@ -217,7 +228,18 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material[] materials = new Material[0];
+        Material[] list = new Material[0];
+
+        /// <summary>Reading gives this renderer its own copies of its materials, so a change does not reach other renderers.</summary>
+        public Material[] materials
+        {
+            get
+            {
+                list = Array.ConvertAll(list, m => m == null || m.owner == this ? m : m.Copy(this));
+                return (Material[])list.Clone();
+            }
+            set { list = (Material[])value.Clone(); }
+        }
     }
 
     public class MeshRenderer : Renderer

@@ -121,6 +121,8 @@ namespace UnityEngine
 
         public static GUISkin skin = new GUISkin();
         internal static List<Drawn> drawing = new List<Drawn>();
+        /// <summary>The button or toggle that took the press of mouse button 0 (Unity's hot control); Player clears it.</summary>
+        internal static Drawn hot;
         static Vector2 origin;
 
         internal static void BeginOnGUI()
@@ -129,12 +131,21 @@ namespace UnityEngine
             GUILayout.groups = new List<GUILayout.Group> { new GUILayout.Group { rect = new Rect(0, 0, Screen.width, Screen.height) } };
         }
 
-        /// <summary>Records the control at its screen rect; true when mouse button 0 was released inside it this frame.</summary>
+        /// <summary>
+        /// Records the control at its screen rect. The first button or toggle drawn under a press of mouse button 0
+        /// takes it; a control is true when the release this frame is inside it and the press was on it.
+        /// </summary>
         internal static bool Record(string kind, Rect rect, string text)
         {
-            drawing.Add(new Drawn { kind = kind, rect = rect, text = text });
+            Drawn control = new Drawn { kind = kind, rect = rect, text = text };
+            drawing.Add(control);
             Vector3 mouse = Input.mousePosition;
-            return Input.GetMouseButtonUp(0) && rect.Contains(new Vector2(mouse.x, Screen.height - mouse.y));
+            bool inside = rect.Contains(new Vector2(mouse.x, Screen.height - mouse.y));
+            if (Input.GetMouseButtonDown(0) && inside && hot == null && (kind == "Button" || kind == "Toggle"))
+            {
+                hot = control;
+            }
+            return Input.GetMouseButtonUp(0) && inside && hot != null && hot.kind == kind && hot.text == text && hot.rect.Equals(rect);
         }
 
         static Rect Place(Rect rect)

@@ -50,9 +50,14 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Unit mass and inertia; Impulse adds the torque to the spin, Acceleration adds torque x deltaTime.</summary>
+    /// <summary>
+    /// Unit mass and inertia; Impulse adds the torque to the spin, Acceleration adds torque x deltaTime; a kinematic
+    /// body takes none. Unity's defaults: the spin stays within maxAngularVelocity and angularDrag slows it.
+    /// </summary>
     public class Rigidbody : Component
     {
+        internal const float maxAngularVelocity = 7;
+        internal const float angularDrag = 0.05f;
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
@@ -60,7 +65,15 @@ namespace UnityEngine
 
         public void AddRelativeTorque(Vector3 torque, ForceMode mode)
         {
-            angularVelocity += transform.rotation * (mode == ForceMode.Impulse ? torque : torque * Time.deltaTime);
+            if (!isKinematic)
+            {
+                angularVelocity = Capped(angularVelocity + transform.rotation * (mode == ForceMode.Impulse ? torque : torque * Time.deltaTime));
+            }
+        }
+
+        internal static Vector3 Capped(Vector3 spin)
+        {
+            return spin.magnitude > maxAngularVelocity ? spin * (maxAngularVelocity / spin.magnitude) : spin;
         }
 
         public void AddRelativeTorque(float x, float y, float z, ForceMode mode)
@@ -111,6 +124,7 @@ namespace UnityEngine
                     body.velocity += gravity * deltaTime;
                 }
                 body.transform.position += body.velocity * deltaTime;
+                body.angularVelocity = Rigidbody.Capped(body.angularVelocity * Math.Max(0, 1 - deltaTime * Rigidbody.angularDrag));
                 float speed = body.angularVelocity.magnitude;
                 if (speed > 0)
                 {
