@@ -132,8 +132,9 @@ public class GUI_actionButton : MonoBehaviour {
 			if (GUI.Button(actionButtonPosition, new GUIContent(texture_largeDPIScreen), skin.button))
             {
                 if (applicationName_adresse != string.Empty) {
-					// The process is started only when a file name is set.
-					new Process() { StartInfo = { FileName = applicationName_adresse } }.Start();
+					// The process is started only when a file name is set; its handle is released
+					// once it has started.
+					using (Process process = new Process() { StartInfo = { FileName = applicationName_adresse } }) process.Start();
                 }
             }
         }
@@ -442,18 +443,16 @@ public class GUI_actionButton : MonoBehaviour {
             string foundNameShorterVersion = imageVarToChange.name;
             string foundNameLongerVersion = string.Empty;
 
-            // Whenever the name contains the prefix anywhere, the first prefix.Length characters
-            // are removed.
-            if (prefix != string.Empty && imageVarToChange.name.Contains(prefix))
+            // A name that starts with the prefix loses it.
+            if (prefix != string.Empty && imageVarToChange.name.StartsWith(prefix))
             {
                 foundNameShorterVersion = imageVarToChange.name.Substring(prefix.Length);
             }
 
-            // This step starts again from the full name, so when both prefix and suffix match,
-            // only the suffix is removed.
-            if (suffix != string.Empty && imageVarToChange.name.Contains(suffix))
+            // Then one that ends with the suffix loses it too, so both can be removed.
+            if (suffix != string.Empty && foundNameShorterVersion.EndsWith(suffix))
             {
-                foundNameShorterVersion = imageVarToChange.name.Substring(0, imageVarToChange.name.Length - suffix.Length);
+                foundNameShorterVersion = foundNameShorterVersion.Substring(0, foundNameShorterVersion.Length - suffix.Length);
             }
 
             foundNameLongerVersion = prefix + foundNameShorterVersion + suffix;
@@ -471,7 +470,7 @@ public class GUI_actionButton : MonoBehaviour {
 	            {
 	                found = (Texture)Resources.Load("GUI/" + foundNameLongerVersion);
 	            }
-	            else if ((prefix != string.Empty && imageVarToChange.name.Contains(prefix)) || (suffix != string.Empty && imageVarToChange.name.Contains(suffix)))
+	            else if ((prefix != string.Empty && imageVarToChange.name.StartsWith(prefix)) || (suffix != string.Empty && imageVarToChange.name.EndsWith(suffix)))
 	            {
 	                // Contain the prefix / suffix in the string > load the short version without the prefix / suffix
 	                found = (Texture)Resources.Load("GUI/" + foundNameShorterVersion);

@@ -31,14 +31,14 @@ public class ScreenshotToGallery : MonoBehaviour
 	
 	void Start ()
 	{
+		// Without a clip, a blank one goes in the audio source, which PlaySound needs either way.
 		if (soundForCameraShutter == null) {
 			soundForCameraShutter = new AudioClip ();
-		} else {
-			AudioSource ag = (AudioSource)gameObject.AddComponent<AudioSource> ();
-			ag.clip = soundForCameraShutter;
-			ag.playOnAwake = false;
-			ag.volume = 10f;
 		}
+		AudioSource ag = (AudioSource)gameObject.AddComponent<AudioSource> ();
+		ag.clip = soundForCameraShutter;
+		ag.playOnAwake = false;
+		ag.volume = 10f;
 
 		button = transform.GetComponent<GUI_actionButton> ();
 		frameTexture = (Texture2D)Resources.Load ("UserInterface/interface_recto_pereNoel_cadre_photo");
@@ -50,9 +50,16 @@ public class ScreenshotToGallery : MonoBehaviour
 
 		// Events subscription when a screenshot has been saved
 		ScreenshotManager.ScreenshotFinishedSaving += PlaySound;
-		ScreenshotManager.ScreenshotFinishedSaving += LaunchScreenshotsLoading;
+		ScreenshotManager.ScreenshotFinishedSaving += StartScreenshotsLoading;
 
 		guiText = CreateGuiTextForMe();
+	}
+
+	// The events are static: a destroyed instance must leave them.
+	void OnDestroy ()
+	{
+		ScreenshotManager.ScreenshotFinishedSaving -= PlaySound;
+		ScreenshotManager.ScreenshotFinishedSaving -= StartScreenshotsLoading;
 	}
 
 	void OnGUI ()
@@ -105,9 +112,16 @@ public class ScreenshotToGallery : MonoBehaviour
 		audio.Play();
 	}
 
-	void LaunchScreenshotsLoading ()
+	void StartScreenshotsLoading ()
+	{
+		StartCoroutine (LaunchScreenshotsLoading ());
+	}
+
+	// The file loads in the background: its texture is read once the load is done.
+	IEnumerator LaunchScreenshotsLoading ()
 	{
 		WWW filePicture = new WWW ("file://" + screenshotManager.screenshotFilePath);
+		yield return filePicture;
 		savedScreenshot = filePicture.texture;
 		filePicture.Dispose ();
 		filePicture = null;

@@ -69,10 +69,11 @@ public class carrousel_sliderEffect : MonoBehaviour {
 				}
 				else {
 					// With the target as the slider itself, only this frame's mouse movement
-					// counts, with no stored position.
+					// counts, with no stored position; a faster one is clamped into the input
+					// range, so it gives the full torque.
 					temp_vec = new Vector3(0, 0, 0);
 					temp_vec.z += Input.GetAxis("Mouse X") * sliderSpeedRatio;
-					impulseForce = ConvertRange(temp_vec.z / sliderSpeedRatio * targetSpeedRatio, -1f, 1f, -300, 300);
+					impulseForce = ConvertRange(Mathf.Clamp(temp_vec.z / sliderSpeedRatio * targetSpeedRatio, -1f, 1f), -1f, 1f, -300, 300);
 				}
 				
 				if (target != gameObject)
@@ -113,9 +114,9 @@ public class carrousel_sliderEffect : MonoBehaviour {
 			number = oldRangeMin + offsetNumber;
 		}
 		
-		// Shifts a range that straddles zero to start at 0; for -0.3..0.3 and 0.15, number becomes
-		// 0.45 and the span 0.6.
-		if (oldRangeMin < 0 && oldRangeMax > 0) {
+		// Shifts a range that starts at or straddles zero to start at 0; for -0.3..0.3 and 0.15,
+		// number becomes 0.45 and the span 0.6.
+		if (oldRangeMin <= 0 && oldRangeMax > 0) {
 			number = number - oldRangeMin;
 			offsetOldRange = Mathf.Abs(oldRangeMin);
 			
@@ -126,26 +127,29 @@ public class carrousel_sliderEffect : MonoBehaviour {
 			number = oldRangeMin + number;
 		}
 		
-		if (oldRangeMin > 0)
-			offsetOldRange = oldRangeMin - oldRangeMax;
+		// A range above zero, or one below it turned positive above, is shifted to start at 0.
+		if (oldRangeMin > 0) {
+			number = number - oldRangeMin;
+			offsetOldRange = Mathf.Abs(oldRangeMin - oldRangeMax);
+		}
 
 		if (newRangeMax <= 0) {
 			offsetNewRange = newRangeMin - newRangeMax;
 			
 			newRangeMin = Mathf.Abs(newRangeMin);
-			newRangeMax = newRangeMin + offsetOldRange;
+			newRangeMax = newRangeMin + offsetNewRange;
 		}
 		
 		// -300..300 becomes a span of 600; the ratio is 600/0.6 = 1000, and 0.45*1000 + (-300)
 		// gives 150.
-		if (newRangeMin < 0 && newRangeMax > 0) {
+		if (newRangeMin <= 0 && newRangeMax > 0) {
 			newRangeMax = newRangeMax + Mathf.Abs(newRangeMin);
 			newRangeMin = 0;
 			offsetNewRange = newRangeMax - newRangeMin;
 		}
 		
 		if (newRangeMin > 0)
-			offsetNewRange = newRangeMin - newRangeMax;
+			offsetNewRange = Mathf.Abs(newRangeMin - newRangeMax);
 		
 		float ratio = offsetNewRange / offsetOldRange;
 		float step1 = number * ratio;

@@ -24,7 +24,8 @@ public class changeGravity_forSpecifiedMarker : MonoBehaviour {
 		gravity_old = Physics.gravity;
 		Physics.gravity = gravity;
 		
-		deviceorientation_old = Input.deviceOrientation;
+		// Unknown, so that the orientation the device already has sets the gravity once tracked.
+		deviceorientation_old = DeviceOrientation.Unknown;
 		requiredScript = (detectTheCurrentMarkerBeingTracked)FindObjectOfType(typeof(detectTheCurrentMarkerBeingTracked));
 		
 		if (requiredScript == null) {

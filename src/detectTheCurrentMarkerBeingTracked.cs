@@ -98,7 +98,9 @@ public class detectTheCurrentMarkerBeingTracked : SingletonBehaviour<detectTheCu
                                                   			// Leaves the foreach after the first trackable in
                                                   			// single-marker mode.
                                                   			break; }
-			else { for (i=0; i<numberOfEnumValues;i++)
+			else { atLeastOneMarkerTracked = true;
+
+                   for (i=0; i<numberOfEnumValues;i++)
                    			if(trackable.TrackableName == markerTrackedList_correspondingVuforiaNaming_as[i])
                    			{
                        			markersTrackedList.Add((markerTrackedList_niceName_enum)listOfEnumValues.GetValue(i));

@@ -199,9 +199,17 @@ public class devtools : MonoBehaviour
         // to one file per day.
         SW = new System.IO.StreamWriter(Application.persistentDataPath+"/debuglog_"+(System.DateTime.Today.ToShortDateString().Replace("/"," "))+".txt", true);
         System.Text.UnicodeEncoding encoding = new System.Text.UnicodeEncoding();
-        SW.WriteLine(textToDisplay, 0, textToDisplay.Length);
-        SW.Flush();
-        SW.Close();
+        // The text is written as it is (not as a format), and the file is closed even when the
+        // write fails.
+        try
+        {
+            SW.WriteLine(textToDisplay);
+            SW.Flush();
+        }
+        finally
+        {
+            SW.Close();
+        }
 
         // Opens the saved file with the system's default handler.
         System.Diagnostics.Process.Start(Application.persistentDataPath + "/debuglog_" + (System.DateTime.Today.ToShortDateString().Replace("/", " ")) + ".txt");

@@ -57,8 +57,8 @@ public class frees : MonoBehaviour
                     // this object.
                     qcar.UnregisterTrackerEventHandler(tracker);
                 }
-                // cam
-                CameraDevice.Instance.Start();
+                // cam: no tracking while free
+                CameraDevice.Instance.Stop();
             }
             else
             {
@@ -70,8 +70,8 @@ public class frees : MonoBehaviour
                 {
                     qcar.RegisterTrackerEventHandler(tracker);
                 }
-                // cam
-                CameraDevice.Instance.Stop();
+                // cam: tracking again
+                CameraDevice.Instance.Start();
             }
 
 

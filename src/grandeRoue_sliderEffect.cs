@@ -75,8 +75,9 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
                     actionTriggered = true;
                     actionHasJustBegun = true;
 
-                    // Start position kept so the slider can ease back to it on release.
-                    sliderPosition_origin = this.transform.position;
+                    // Start position kept so the slider can ease back to it on release; the
+                    // tween below takes it as a local position.
+                    sliderPosition_origin = this.transform.localPosition;
 
                 }
             }
@@ -193,7 +194,8 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 							else  { 
 										//	WHEEL => CALCULATE PUSH/PULL FORCE/VELOCITY
 					
-										impulseForce = ConvertRange(Input.GetAxis("Mouse X") * targetSpeedRatio, -1, 1, targetBoundaries.x, targetBoundaries.y ); 
+										// A faster movement is clamped into the input range: the full torque.
+										impulseForce = ConvertRange(Mathf.Clamp(Input.GetAxis("Mouse X") * targetSpeedRatio, -1, 1), -1, 1, targetBoundaries.x, targetBoundaries.y ); 
 						 		  }
 			
 		                	// Default sign is -1; setting targetReverseAxis gives +1.
@@ -214,8 +216,10 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 					}
 		}
 
-        // Forced back every frame so physics or the slider cannot move the wheel off its mount.
-        gde_roue.transform.localPosition = new Vector3(0, 8, 0);
+        // When this is the wheel, it is forced back every frame so physics cannot move it off its
+        // mount; a slider stays free to move.
+        if (target == gde_roue)
+            gde_roue.transform.localPosition = new Vector3(0, 8, 0);
     }
 	
 	 /// <summary>
@@ -250,7 +254,7 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
             number = oldRangeMin + temp_int3;
         }
 
-        if (oldRangeMin < 0 && oldRangeMax > 0)
+        if (oldRangeMin <= 0 && oldRangeMax > 0)
         {
             number = number - oldRangeMin;
             oldRangeMax = oldRangeMax + Mathf.Abs(oldRangeMin);
@@ -260,9 +264,11 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 
         }
 
+        // a range above zero, or one below it turned positive above, starts at 0 too
         if (oldRangeMin > 0)
         {
-            temp_int = oldRangeMin - oldRangeMax;
+            number = number - oldRangeMin;
+            temp_int = Mathf.Abs(oldRangeMin - oldRangeMax);
         }
 
         // case second range
@@ -271,12 +277,12 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
         {
             temp_int2 = newRangeMin - newRangeMax;
             newRangeMin = Mathf.Abs(newRangeMin);
-            newRangeMax = newRangeMin + temp_int;
+            newRangeMax = newRangeMin + temp_int2;
 
 
         }
 
-        if (newRangeMin < 0 && newRangeMax > 0)
+        if (newRangeMin <= 0 && newRangeMax > 0)
         {
             newRangeMax = newRangeMax + Mathf.Abs(newRangeMin);
             newRangeMin = 0;
@@ -286,7 +292,7 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 
         if (newRangeMin > 0)
         {
-            temp_int2 = newRangeMin - newRangeMax;
+            temp_int2 = Mathf.Abs(newRangeMin - newRangeMax);
         }
 
         // conversion

@@ -62,4 +62,10 @@ public class next_animationText : MonoBehaviour
 		yield return new WaitForSeconds(sec);
 		_lock_=false;
 	}
+
+	// Deactivating the object ends the wait coroutine before it clears the lock.
+	void OnDisable ()
+	{
+		_lock_=false;
+	}
 }

@@ -51,6 +51,9 @@ internal class objectToTrack_cl
 	
 	private static int trackerIDGenerator = 0;
 
+	// Set while a failure is reported: the report rebuilds the display, which reads the value again.
+	private static bool reportingError = false;
+
     public string objectName()
     {
         return (objectToTrack as UnityEngine.Object).name;
@@ -98,11 +101,16 @@ internal class objectToTrack_cl
                 // Invoked through reflection on the stored target and arguments; any failure is
                 // logged and counted, then rethrown to the caller.
                 var invoke_result = methodToRun.Method.Invoke(objectToTrack, methodArg_ar);                
-				result = invoke_result.ToString();
+				// A null result gives an empty string, shown as "N/A".
+				result = Convert.ToString(invoke_result);
             }
             catch(Exception) 
             {
                 result = "(error)";
+
+                // The display rebuilt by the report below shows "(error)" instead of failing again.
+                if(reportingError) return result;
+                reportingError = true;
 
                 if(objectToTrack == null) 
                     {
@@ -116,6 +124,7 @@ internal class objectToTrack_cl
                         Debug.LogError("error: the method or arg passed are invalid _ file " + "devtools.cs" + ", class: '" + "objectToTrack_cl() {constructor}" + "'" +
                                        "\n" + "method invoked: " + methodToRun_name + ", arg: " + methodArg_ar.ToString());
                     } 
+                reportingError = false;
                                         
                 throw;                
            }           

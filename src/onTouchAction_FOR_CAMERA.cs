@@ -14,13 +14,13 @@ public class onTouchAction_FOR_CAMERA : MonoBehaviour
 { 
 
 	/// <summary>
-	/// Set on every mouse-button release in FixedUpdate and left public so other scripts can read
+	/// Set on every mouse-button release in Update and left public so other scripts can read
 	/// the last touch ray.
 	/// </summary>
 	public static Ray ray; 
 
 	/// <summary>
-	/// Set and cleared within the same release, so outside FixedUpdate it always reads false.
+	/// Set and cleared within the same release, so outside Update it always reads false.
 	/// </summary>
 	public static bool hasChanged = false; 
 
@@ -87,10 +87,9 @@ public class onTouchAction_FOR_CAMERA : MonoBehaviour
 	} 
 
 	/// <summary>
-	/// Input.GetMouseButtonUp is polled per frame, so checking it in FixedUpdate can miss a release
-	/// or see it twice depending on the physics rate.
+	/// Input.GetMouseButtonUp is polled per frame, so it is checked once per frame, in Update.
 	/// </summary>
-	void FixedUpdate() 
+	void Update() 
 
 	{ 
 
@@ -114,9 +113,11 @@ public class onTouchAction_FOR_CAMERA : MonoBehaviour
 
 				float h = Mathf.Abs(y*Camera.main.transform.position.magnitude); 
 
-				// RaycastAll returns hits in no guaranteed order, so "first" means first in the
-				// returned array, not nearest.
+				// RaycastAll returns hits in no guaranteed order: they are sorted nearest first, so
+				// "first" is the nearest.
 				raycasthit_a = Physics.RaycastAll(ray); 
+
+				System.Array.Sort(raycasthit_a, (a, b) => a.distance.CompareTo(b.distance)); 
 
 				//	raycast first then, trigger action if needed 
 

@@ -20,8 +20,8 @@ public class onTouchAction_forURLorURI : MonoBehaviour, IonTouchAction
 	public string URL = string.Empty; 
 
 	/// <summary>
-	/// Every subtype except application is prefixed with its scheme plus "//"; whether the device
-	/// handles it depends on the platform.
+	/// Every subtype except application is prefixed with its scheme plus "//", but mailto, whose
+	/// address follows "mailto:" directly; whether the device handles it depends on the platform.
 	/// </summary>
 	public enum URI_subTypes_enum { maps, tel, sms, mailto, music, videos, ibooks, application }; // sans particularités pour facebook 
 
@@ -86,7 +86,7 @@ public class onTouchAction_forURLorURI : MonoBehaviour, IonTouchAction
 
 				case URI_subTypes_enum.mailto: 
 
-					Application.OpenURL ("mailto://" + URI_complement); 
+					Application.OpenURL ("mailto:" + URI_complement); 
 
 					break; 
 

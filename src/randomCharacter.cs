@@ -44,8 +44,7 @@ public class randomCharacter : MonoBehaviour {
         public					List<GameObject> listObjects_inHouse		= new List<GameObject>();
         private					int random_inHouse_max						= 1;
         /// <summary>
-        /// Used as the exclusive upper bound of an int Random.Range, so at most inHouse_max - 1
-        /// characters appear here per wave: 3 gives 0 to 2.
+        /// The most characters that appear here per wave: 3 gives 0 to 3.
         /// </summary>
         public					int inHouse_max								= 3;
 
@@ -133,11 +132,12 @@ void Start(){
                 // wave exists at a time.
                 if (_lock_animation_ == false)
                 {
-                	// A result of 0 means no character in that place this wave.
-                	random_inHouse_max = Random.Range(0,inHouse_max);
-		            random_onTheRoof_max = Random.Range(0, onTheRoof_max);
-		            random_throughTheWindow_max = Random.Range(0, throughTheWindow_max);
-		            random_underHouse_max = Random.Range(0, underHouse_max);
+                	// A result of 0 means no character in that place this wave; the int
+                	// Random.Range excludes its upper bound, hence the + 1.
+                	random_inHouse_max = Random.Range(0,inHouse_max + 1);
+		            random_onTheRoof_max = Random.Range(0, onTheRoof_max + 1);
+		            random_throughTheWindow_max = Random.Range(0, throughTheWindow_max + 1);
+		            random_underHouse_max = Random.Range(0, underHouse_max + 1);
 		            
 		            // Drops the touch targets of the previous wave, whose instances runAnimations
 		            // has already destroyed.
@@ -486,11 +486,14 @@ IEnumerator runAnimations(){
 			go.SetActive(false);
 			
 			// When the spot's first child is child_perso, the spawned instance is taken to be at
-			// index 1, otherwise at index 0.
+			// index 1, otherwise at index 0. It leaves the spot at once, so that a spot listed
+			// twice in the wave gives its second instance next.
 			if(go.transform.GetChild(0).name == "child_perso"){
 				Destroy(go.transform.GetChild(1).gameObject);
+				go.transform.GetChild(1).parent = null;
 			}else{
 				Destroy(go.transform.GetChild(0).gameObject);
+				go.transform.GetChild(0).parent = null;
 			}
 		}
 

@@ -115,12 +115,12 @@ public class randomCharacter_v1 : MonoBehaviour
 		// _lock_animation_. While tracked, this gives one batch every 3 seconds.
 		if(marker_marcheDeNoel_Tracked && !timeOut && !_lock_animation_)
 		{
-			// The integer Random.Range excludes its upper bound. With inHouse_max = 3 the batch
-			// size is 0, 1 or 2, and a max of 1 always gives 0.
-			random_inHouse_max=Random.Range(0,inHouse_max);
-			random_onTheRoof_max=Random.Range(0,onTheRoof_max);
-			random_throughTheWindow_max=Random.Range(0,throughTheWindow_max);
-			random_underHouse_max=Random.Range(0,underHouse_max);
+			// The integer Random.Range excludes its upper bound, hence the + 1. With inHouse_max = 3
+			// the batch size is 0 to 3, and a max of 1 gives 0 or 1.
+			random_inHouse_max=Random.Range(0,inHouse_max + 1);
+			random_onTheRoof_max=Random.Range(0,onTheRoof_max + 1);
+			random_throughTheWindow_max=Random.Range(0,throughTheWindow_max + 1);
+			random_underHouse_max=Random.Range(0,underHouse_max + 1);
 
 			for(i=0;i<random_inHouse_max;i++)
 			{

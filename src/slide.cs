@@ -76,9 +76,8 @@ public class slide : MonoBehaviour
 						x = -Mathf.Pow(Mathf.Abs(deltaPos.x),speedRatio);
 					else
 						x = Mathf.Pow(Mathf.Abs(deltaPos.x),speedRatio);
-					// Screen y maps to world z; the height offset is the starting y, so with y=1
-					// the teapot rises by 1 on top of the base height.
-					deltaPos = new Vector3 (x,y,z);
+					// Screen y maps to world z; the teapot keeps its starting height y.
+					deltaPos = new Vector3 (x,0,z);
 					Debug.Log(deltaPos);
 					// Offset from the position at Start, not from the drag start, so each new drag
 					// snaps back relative to the original spot.

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,7 @@ public class DeviceTests : Scene
     static string Single(string folder, string pattern)
     {
         string file = Assert.Single(Directory.GetFiles(folder, pattern));
-        Assert.Equal(1280, new WWW("file://" + file).texture.width);
+        Assert.Equal(1280, System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(File.ReadAllBytes(file).AsSpan(16)));
         return file;
     }
 
@@ -24,21 +25,23 @@ public class DeviceTests : Scene
         Player.Click("Capture Image (thread)");
         Player.Frame();
         string thread = Single(dataPath, "screenshot_??-??-????_??-??-??0.png");
-        Assert.Contains("OpenURL " + dataPath + "/" + Path.GetFileName(thread), Player.log);
+        Assert.Contains("OpenURL file://" + thread, Player.log);
         Player.Click("Capture Image (persistentDataPath)");
         Player.Frame();
-        string persistent = Single(dataPath, "screenshot_testScreenshot_*.png");
+        Single(dataPath, "screenshot_testScreenshot_*.png");
         Player.Click("Capture Image (direct)");
         Player.Frame();
-        Single(appFolder, "screenshot_testScreenshot_*.png");
-        Directory.SetCurrentDirectory(cwd);
+        string direct = Path.GetFileName(Single(appFolder, "screenshot_testScreenshot_*.png"));
 
+        // A second later, "Open folders" opens the last capture, in the current directory.
+        System.Threading.Thread.Sleep(1000);
         Player.Click("Open folders");
         Run(0.04f);
-        Assert.Contains(Player.log, line => line.StartsWith("OpenURL file://" + dataPath + "/screenshot_testScreenshot_"));
-        Assert.Contains(Player.log, line => line.StartsWith("OpenURL file://" + Application.dataPath + "/screenshot_testScreenshot_"));
-        Assert.Contains("file://" + dataPath + "/screenshot_testScreenshot_", DebugText());
-        Assert.Contains("file://" + Application.dataPath + "/screenshot_testScreenshot_", DebugText());
+        string current = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(cwd);
+        Assert.Contains("OpenURL file://" + dataPath + "/" + direct, Player.log);
+        Assert.Contains("OpenURL file://" + current + "/" + direct, Player.log);
+        Assert.Contains("file://" + current + "/" + direct, DebugText());
     }
 
     [Fact]
@@ -62,6 +65,15 @@ public class DeviceTests : Scene
         Assert.True(Shown("Capture d'écran sauvegardée dans votre galerie\nsous l'album \"Soleils dHiver 2013\""));
         Run(3);
         Assert.DoesNotContain(Player.drawn, d => d.kind == "GUIText");
+
+        // Destroyed, then replaced by one with no shutter sound: the new one saves and shows its capture.
+        UnityEngine.Object.Destroy(gallery.gameObject);
+        new GameObject("gallery").AddComponent<ScreenshotToGallery>();
+        Player.Frame();
+        Player.Click("icon_camera");
+        Run(0.04f);
+        Assert.True(Shown("Soleils dHiver 2013_1"));
+        Assert.DoesNotContain(Player.log, line => line.StartsWith("Error"));
     }
 
     [Fact]

@@ -10,6 +10,11 @@ public class InterfaceTests : Scene
         return 42;
     }
 
+    object Nothing()
+    {
+        return null;
+    }
+
     [Fact]
     public void J25_Devtools()
     {
@@ -17,6 +22,7 @@ public class InterfaceTests : Scene
         devtools.tracksVariable("only text");
         int speed = devtools.tracksVariable("speed", 0, ObjectToTrack_POI_enum.property, 12);
         devtools.tracksVariable("answer", 0, ObjectToTrack_POI_enum.method, null, this, Answer);
+        devtools.tracksVariable("nothing", 0, ObjectToTrack_POI_enum.method, null, this, Nothing);
         devtools.tracksVariable("speed", speed, ObjectToTrack_POI_enum.property, 13);
         devtools.maxCharacterForAligment = 10;
         devtools.tracksVariable("failure", devtools.specialID.error);
@@ -24,7 +30,7 @@ public class InterfaceTests : Scene
         Player.Frame();
         Assert.True(Shown("Debug Window for Dev Only"));
         string nl = System.Environment.NewLine;
-        Assert.Equal("hello\nonly text\r\nspeed :      13" + nl + "answer :     42" + nl + "\nERRORS : 1", DebugText());
+        Assert.Equal("hello\nonly text\r\nspeed :      13" + nl + "answer :     42" + nl + "nothing :    N/A" + nl + "\nERRORS : 1", DebugText());
 
         Player.Click("Clear History");
         Player.Frame();
@@ -35,6 +41,12 @@ public class InterfaceTests : Scene
         Player.Frame();
         string[] saved = Directory.GetFiles(dataPath, "debuglog_*.txt");
         Assert.Contains("saved line", File.ReadAllText(Assert.Single(saved)));
+
+        // A method line that fails, here for want of its object, is reported and shows "(error)".
+        Assert.Throws<System.Reflection.TargetException>(() => devtools.tracksVariable("broken", 0, ObjectToTrack_POI_enum.method, null, null, Answer));
+        Player.Frame();
+        Assert.Contains("broken :     (error)", DebugText());
+        Assert.Contains(Player.log, line => line.StartsWith("Error: error: the method is given but the object is null"));
 
         debug.applicationStatus = devtools.applicationStatus_enum.release;
         Player.Frame();
@@ -182,6 +194,7 @@ public class InterfaceTests : Scene
         }
         GameObject yellow = panel.objList[0].obj;
         QCARBehaviour qcar = arCamera.GetComponent<QCARBehaviour>();
+        CameraDevice.Instance.Start();
         Player.Frame();
         Assert.Single(qcar.handlers);
 
@@ -195,12 +208,12 @@ public class InterfaceTests : Scene
         Assert.Null(yellow.transform.parent);
         Near(new Vector3(1, 2, 3), yellow.transform.position);
         Assert.Empty(qcar.handlers);
-        Assert.True(CameraDevice.Instance.started);
+        Assert.False(CameraDevice.Instance.started);
         Player.Click("Jaune");
         Player.Frame();
         Assert.Same(card.transform, yellow.transform.parent);
         Assert.Single(qcar.handlers);
-        Assert.False(CameraDevice.Instance.started);
+        Assert.True(CameraDevice.Instance.started);
         Player.Click("Orange");
         Player.Frame();
         Assert.Null(panel.objList[1].obj.transform.parent);
@@ -322,5 +335,12 @@ public class InterfaceTests : Scene
         Assert.Equal(new[] { "", "G", "Go", "Go!", "", "G" }, texts);
         Assert.InRange(times[2] - times[1], 0.19f, 0.23f);
         Assert.InRange(times[4] - times[3], 0.99f, 1.03f);
+
+        // Deactivated during a wait, then active again: the typing goes on.
+        mesh.gameObject.SetActive(false);
+        mesh.gameObject.SetActive(true);
+        string shown = mesh.text;
+        Run(0.3f);
+        Assert.NotEqual(shown, mesh.text);
     }
 }

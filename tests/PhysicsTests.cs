@@ -64,6 +64,14 @@ public class PhysicsTests : Scene
         effect.target = null;
         Player.Frame();
         Assert.Contains("Warning: target parameter not specified - component: carrousel_sliderEffect, object: carrousel_slider", Player.log);
+
+        // On the carrousel itself, a fast drag gives the full torque.
+        carrousel.transform.position = new Vector3(3, 0, 0);
+        carrousel.AddComponent<BoxCollider>();
+        carrousel.AddComponent<carrousel_sliderEffect>().target = carrousel;
+        carrousel.rigidbody.angularVelocity = Vector3.zero;
+        PressAndDrag(carrousel, 20);
+        Near(new Vector3(0, -7, 0), carrousel.rigidbody.angularVelocity, 0.1f);
     }
 
     [Fact]
@@ -73,6 +81,9 @@ public class PhysicsTests : Scene
         Assert.Equal(150, effect.ConvertRange(0.15f, -0.3f, 0.3f, -300, 300), 3);
         Assert.Equal(0.5f, effect.ConvertRange(0.5f, -0.3f, 0.3f, -300, 300));
         Assert.Equal(0.1f, effect.ConvertRange(0.1f, 0.3f, -0.3f, -300, 300));
+        // Ranges that start at zero, or lie above it.
+        Assert.Equal(150, effect.ConvertRange(0.15f, 0, 0.3f, 0, 300), 3);
+        Assert.Equal(15, effect.ConvertRange(2, 1, 3, 10, 20), 3);
     }
 
     [Fact]
@@ -81,21 +92,42 @@ public class PhysicsTests : Scene
         ArCamera();
         GameObject mount = new GameObject("support");
         mount.transform.position = new Vector3(0, -8, 0);
-        GameObject wheel = new GameObject("grande_roue", typeof(BoxCollider));
+        GameObject wheel = Body("grande_roue");
+        wheel.AddComponent<BoxCollider>();
         wheel.transform.parent = mount.transform;
         wheel.transform.localPosition = new Vector3(0, 8, 0);
-        GameObject axle = Body("axle");
-        grandeRoue_sliderEffect effect = wheel.AddComponent<grandeRoue_sliderEffect>();
-        effect.target = axle;
+        // A slider under a frame with an offset, its range starting at zero.
+        GameObject frame = new GameObject("frame");
+        frame.transform.position = new Vector3(3, 0, 5);
+        GameObject slider = new GameObject("slider", typeof(BoxCollider));
+        slider.transform.parent = frame.transform;
+        slider.transform.localPosition = new Vector3(0, 0, -5);
+        grandeRoue_sliderEffect effect = slider.AddComponent<grandeRoue_sliderEffect>();
+        effect.target = wheel;
         effect.sliderTranslationAxis = grandeRoue_sliderEffect.axis_type.x;
-        effect.sliderBoundaries = new Vector2(-0.3f, 0.3f);
+        effect.sliderBoundaries = new Vector2(0, 0.3f);
         effect.targetRotationAxis = grandeRoue_sliderEffect.axis_type.z;
-        effect.targetBoundaries = new Vector2(-300, 300);
+        effect.targetBoundaries = new Vector2(0, 300);
         Player.Frame();
 
-        PressAndDrag(wheel, 0.05f);
-        Near(new Vector3(0, 0, -5), axle.rigidbody.angularVelocity, 0.1f);
+        Vector3 mouse = PressAndDrag(slider, 0.05f);
+        Near(new Vector3(0.005f, 0, -5), slider.transform.localPosition, 0.001f);
+        Near(new Vector3(0, 0, -5), wheel.rigidbody.angularVelocity, 0.1f);
+        Player.MouseUp(mouse);
+        Run(3);
+        Near(new Vector3(0, 0, -5), slider.transform.localPosition);
+
+        // On the wheel itself: it stays on its mount, and a fast drag gives the full torque.
+        grandeRoue_sliderEffect spin = wheel.AddComponent<grandeRoue_sliderEffect>();
+        spin.target = wheel;
+        spin.targetRotationAxis = grandeRoue_sliderEffect.axis_type.z;
+        spin.targetBoundaries = new Vector2(100, 300);
+        wheel.transform.localPosition = new Vector3(0, 7, 0);
+        Player.Frame();
         Near(new Vector3(0, 8, 0), wheel.transform.localPosition);
+        wheel.rigidbody.angularVelocity = Vector3.zero;
+        PressAndDrag(wheel, 20);
+        Near(new Vector3(0, 0, -7), wheel.rigidbody.angularVelocity, 0.1f);
     }
 
     [Fact]
@@ -132,11 +164,11 @@ public class PhysicsTests : Scene
         Player.Frame();
         Player.MouseMove(new Vector3(90, 95, 0));
         Player.Frame();
-        Near(new Vector3(10, 2, 5), teapot.transform.position);
+        Near(new Vector3(10, 1, 5), teapot.transform.position);
         slider.speedRatio = 2;
         Player.MouseMove(new Vector3(103, 104, 0));
         Player.Frame();
-        Near(new Vector3(-9, 2, -16), teapot.transform.position);
+        Near(new Vector3(-9, 1, -16), teapot.transform.position);
         Player.MouseUp(new Vector3(103, 104, 0));
         Player.Frame();
 

@@ -97,6 +97,10 @@ public class TouchActionTests : Scene
         url.URI_complement = "0123456789";
         Tap(link);
         Assert.Contains("OpenURL tel://0123456789", Player.log);
+        url.URI_subType = onTouchAction_forURLorURI.URI_subTypes_enum.mailto;
+        url.URI_complement = "contact@studio.example";
+        Tap(link);
+        Assert.Contains("OpenURL mailto:contact@studio.example", Player.log);
         url.URI_subType = onTouchAction_forURLorURI.URI_subTypes_enum.application;
         url.URI_complement = "geo:45.19,5.72";
         Tap(link);

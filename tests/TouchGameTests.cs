@@ -50,6 +50,7 @@ public class TouchGameTests : Scene
         game.listObjects_inHouse = spots;
         game.listObjects_onTheRoof = Spots(3, 1);
         game.listObjects_throughTheWindow = Spots(-1, 1);
+        GameObject window = game.listObjects_throughTheWindow[0];
         game.listObjects_underHouse = Spots(-3, 1);
         TrackableBehaviour card = Card("10x15_carte_postale_marche_HD");
         onTouchAction_FOR_CAMERA touch = arCamera.GetComponent<onTouchAction_FOR_CAMERA>();
@@ -75,7 +76,16 @@ public class TouchGameTests : Scene
         Run(0.1f);
         Assert.True(Shown("Temps restant : 30"));
 
-        Run(31, 0.1f);
+        // The window's maximum of 1 lets a character appear there; every wave leaves its spots
+        // empty, also when two characters of a wave took the same spot.
+        bool windowUsed = false;
+        for (int i = 0; i < 310; i++)
+        {
+            Player.Frame(0.1f);
+            windowUsed |= window.transform.childCount > 0;
+        }
+        Assert.True(windowUsed);
+        Assert.All(new[] { spots[0], spots[1], game.listObjects_onTheRoof[0], window, game.listObjects_underHouse[0] }, spot => Assert.Equal(0, spot.transform.childCount));
         Assert.True(Shown("Vous avez fait :\n1 points"));
         Assert.True(Shown("Prochain palier :\n10 points"));
         Assert.True(Shown("Nouveau record !"));
@@ -101,12 +111,21 @@ public class TouchGameTests : Scene
         GameObject character = Character("personnage", new Vector3(0, 1, 0));
         character.SetActive(false);
         game.listObjects_inHouse.Add(character);
+        GameObject window = Character("fenetre", new Vector3(3, 1, 0));
+        window.SetActive(false);
+        game.listObjects_throughTheWindow.Add(window);
         TrackableBehaviour card = Card("10x15_carte_postale_marche_HD");
         Run(0.1f);
         Assert.True(Shown("Temps restant : 60"));
         GameObject cube = character.transform.FindChild("Cube").gameObject;
         Assert.Contains(arCamera.GetComponent<onTouchAction_FOR_CAMERA>().objectActionRelation_list, e => e.gameObject == cube);
 
+        // The window's maximum of 1 lets a character appear there.
+        for (int i = 0; i < 1000 && !window.activeSelf; i++)
+        {
+            Player.Frame();
+        }
+        Assert.True(window.activeSelf);
         for (int i = 0; i < 1000 && !character.activeSelf; i++)
         {
             Player.Frame();
@@ -206,8 +225,8 @@ public class TouchGameTests : Scene
         Assert.True(body.rigidbody.angularVelocity.y > spin);
 
         touch.objectActionRelation_list.Clear();
-        Touchable(touch, "near", new Vector3(0, 0, 0)).AddComponent<onTouchAction_forURLorURI>().URL = "near";
         Touchable(touch, "far", new Vector3(0, 0, 5)).AddComponent<onTouchAction_forURLorURI>().URL = "far";
+        Touchable(touch, "near", new Vector3(0, 0, 0)).AddComponent<onTouchAction_forURLorURI>().URL = "near";
         Player.Frame();
         Player.log.Clear();
         Tap(GameObject.Find("near"));

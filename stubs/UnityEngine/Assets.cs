@@ -75,18 +75,38 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Loads a file:// URL's texture at once.</summary>
+    /// <summary>Loads a file:// URL's texture as a download: done from the next frame on; its texture read before then throws, and Dispose before then aborts it.</summary>
     public class WWW : IDisposable
     {
+        readonly string file;
+        readonly int startFrame = Player.frame;
+        bool aborted;
+
         public WWW(string url)
         {
-            texture = Png.Read(url.StartsWith("file://") ? url.Substring("file://".Length) : url);
+            file = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
         }
 
-        public Texture2D texture { get; private set; }
+        public bool isDone
+        {
+            get { return !aborted && Player.frame > startFrame; }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                if (!isDone)
+                {
+                    throw new InvalidOperationException("WWW is not ready downloading yet");
+                }
+                return Png.Read(file);
+            }
+        }
 
         public void Dispose()
         {
+            aborted = !isDone;
         }
     }
 

@@ -90,12 +90,20 @@ namespace UnityEngine
         /// <summary>The nearest hit within maxDistance among the colliders of active objects.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
-            RaycastHit[] hits = RaycastAll(ray);
-            hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-            return hits.Length > 0 && hits[0].distance <= maxDistance;
+            hitInfo = new RaycastHit();
+            bool found = false;
+            foreach (RaycastHit hit in RaycastAll(ray))
+            {
+                if (hit.distance <= maxDistance && (!found || hit.distance < hitInfo.distance))
+                {
+                    hitInfo = hit;
+                    found = true;
+                }
+            }
+            return found;
         }
 
-        /// <summary>Every hit, nearest first.</summary>
+        /// <summary>Every hit, in no order of distance (the colliders' order), as in Unity.</summary>
         public static RaycastHit[] RaycastAll(Ray ray)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
@@ -106,7 +114,6 @@ namespace UnityEngine
                     hits.Add(new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) });
                 }
             }
-            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
         }
 

@@ -403,6 +403,11 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
+        public static float Clamp(float value, float min, float max)
+        {
+            return value < min ? min : value > max ? max : value;
+        }
+
         public static float Pow(float f, float p)
         {
             return (float)Math.Pow(f, p);
