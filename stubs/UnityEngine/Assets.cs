@@ -87,7 +87,7 @@ namespace UnityEngine
             file = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
         }
 
-        public bool isDone
+        bool isDone
         {
             get { return !aborted && Player.frame > startFrame; }
         }
