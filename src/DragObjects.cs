@@ -89,6 +89,6 @@ public class DragObjects : MonoBehaviour {
 	public object test(params Object[] list)
 	{
 		string test = "essai réussi mais avec difficultés !";
-		return (object)test;
+		return test;
 	}
 }

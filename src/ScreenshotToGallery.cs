@@ -35,7 +35,7 @@ public class ScreenshotToGallery : MonoBehaviour
 		if (soundForCameraShutter == null) {
 			soundForCameraShutter = new AudioClip ();
 		}
-		AudioSource ag = (AudioSource)gameObject.AddComponent<AudioSource> ();
+		AudioSource ag = gameObject.AddComponent<AudioSource> ();
 		ag.clip = soundForCameraShutter;
 		ag.playOnAwake = false;
 		ag.volume = 10f;

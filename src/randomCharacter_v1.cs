@@ -131,9 +131,9 @@ public class randomCharacter_v1 : MonoBehaviour
 				{
 					random= Random.Range(0,listObjects_inHouse.Count);
 					listObjects_inHouse[random].SetActive(true);
-					((MeshRenderer)listObjects_inHouse[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_inHouse[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_inHouse[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>()).enabled= true;
+					listObjects_inHouse[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_inHouse[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_inHouse[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>().enabled= true;
 					// The click particles are cleared and stopped so a reused character does not
 					// show particles left from its previous appearance.
 					partSyst= listObjects_inHouse[random].transform.FindChild("corps_perso").FindChild("particules_clicPersonnage").GetComponent<ParticleSystem>();
@@ -142,7 +142,7 @@ public class randomCharacter_v1 : MonoBehaviour
 					// "child_perso" is optional. Characters without it are only activated.
 					if(listObjects_inHouse[random].transform.FindChild("child_perso") != null)
 					{
-						((Transform)listObjects_inHouse[random].transform.FindChild("child_perso")).gameObject.SetActive(true);
+						listObjects_inHouse[random].transform.FindChild("child_perso").gameObject.SetActive(true);
 					}
 					visibleObjects.Add(listObjects_inHouse[random]);
 					numberSelected_inHouse++;
@@ -154,15 +154,15 @@ public class randomCharacter_v1 : MonoBehaviour
 				{
 					random= Random.Range(0,listObjects_onTheRoof.Count);
 					listObjects_onTheRoof [random].SetActive(true);
-					((MeshRenderer)listObjects_onTheRoof[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_onTheRoof[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_onTheRoof[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>()).enabled= true;
+					listObjects_onTheRoof[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_onTheRoof[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_onTheRoof[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>().enabled= true;
 					partSyst= listObjects_onTheRoof[random].transform.FindChild("corps_perso").FindChild("particules_clicPersonnage").GetComponent<ParticleSystem>();
 					partSyst.Clear();
 					partSyst.Stop();
 					if(listObjects_onTheRoof[random].transform.FindChild("child_perso") != null)
 					{
-						((Transform)listObjects_onTheRoof[random].transform.FindChild("child_perso")).gameObject.SetActive(true);
+						listObjects_onTheRoof[random].transform.FindChild("child_perso").gameObject.SetActive(true);
 					}
 					visibleObjects.Add(listObjects_onTheRoof[random]);
 					numberSelected_onTheRoof++;
@@ -174,15 +174,15 @@ public class randomCharacter_v1 : MonoBehaviour
 				{
 					random= Random.Range(0,listObjects_throughTheWindow.Count);
 					listObjects_throughTheWindow [random].SetActive(true);
-					((MeshRenderer)listObjects_throughTheWindow[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_throughTheWindow[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_throughTheWindow[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>()).enabled= true;
+					listObjects_throughTheWindow[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_throughTheWindow[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_throughTheWindow[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>().enabled= true;
 					partSyst= listObjects_throughTheWindow[random].transform.FindChild("corps_perso").FindChild("particules_clicPersonnage").GetComponent<ParticleSystem>();
 					partSyst.Clear();
 					partSyst.Stop();
 					if(listObjects_throughTheWindow[random].transform.FindChild("child_perso") != null)
 					{
-						((Transform)listObjects_throughTheWindow[random].transform.FindChild("child_perso")).gameObject.SetActive(true);
+						listObjects_throughTheWindow[random].transform.FindChild("child_perso").gameObject.SetActive(true);
 					}
 					visibleObjects.Add(listObjects_throughTheWindow[random]);
 					numberSelected_throughTheWindow++;
@@ -194,15 +194,15 @@ public class randomCharacter_v1 : MonoBehaviour
 				{
 					random= Random.Range(0,listObjects_underHouse.Count);
 					listObjects_underHouse [random].SetActive(true);
-					((MeshRenderer)listObjects_underHouse[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_underHouse[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>()).enabled= true;
-					((MeshRenderer)listObjects_underHouse[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>()).enabled= true;
+					listObjects_underHouse[random].transform.FindChild("bille_oeil_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_underHouse[random].transform.FindChild("chapeau_perso").GetComponent<MeshRenderer>().enabled= true;
+					listObjects_underHouse[random].transform.FindChild("corps_perso").GetComponent<MeshRenderer>().enabled= true;
 					partSyst= listObjects_underHouse[random].transform.FindChild("corps_perso").FindChild("particules_clicPersonnage").GetComponent<ParticleSystem>();
 					partSyst.Clear();
 					partSyst.Stop();
 					if(listObjects_underHouse[random].transform.FindChild("child_perso") != null)
 					{
-						((Transform)listObjects_underHouse[random].transform.FindChild("child_perso")).gameObject.SetActive(true);
+						listObjects_underHouse[random].transform.FindChild("child_perso").gameObject.SetActive(true);
 					}
 					visibleObjects.Add(listObjects_underHouse[random]);
 					numberSelected_underHouse++;
@@ -337,8 +337,8 @@ public class randomCharacter_v1 : MonoBehaviour
 					Texture2D interface_background=(Texture2D)Resources.Load("UserInterface/black_texture_halfTransparent");
 					Texture2D interface_background_foreground=(Texture2D)Resources.Load("UserInterface/interface_recto_pereNoel_cadre_photo");
 					Texture2D interface_button=(Texture2D)Resources.Load("soleils d'hiver/tex/interface_button");
-					GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),interface_background,ScaleMode.StretchToFill,true,(float) (Screen.width/Screen.height));
-					GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),interface_background_foreground,ScaleMode.StretchToFill,true,(float) (Screen.width/Screen.height));
+					GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),interface_background,ScaleMode.StretchToFill,true,Screen.width/Screen.height);
+					GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),interface_background_foreground,ScaleMode.StretchToFill,true,Screen.width/Screen.height);
 					TextAnchor temp_alignment= guiskin.label.alignment;
 					guiskin.label.alignment= TextAnchor.MiddleCenter;
 					// A new record is written to the file but not to bestScore, so "Nouveau record
