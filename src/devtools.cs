@@ -198,7 +198,6 @@ public class devtools : MonoBehaviour
         // Slashes in the date are replaced because they would be read as path separators; appends
         // to one file per day.
         SW = new System.IO.StreamWriter(Application.persistentDataPath+"/debuglog_"+(System.DateTime.Today.ToShortDateString().Replace("/"," "))+".txt", true);
-        System.Text.UnicodeEncoding encoding = new System.Text.UnicodeEncoding();
         // The text is written as it is (not as a format), and the file is closed even when the
         // write fails.
         try

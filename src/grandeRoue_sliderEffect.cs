@@ -97,7 +97,7 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 
                 		if(target != this.gameObject)
                 		{
-							iTween.MoveTo(this.gameObject, iTween.Hash("position", (new Vector3(sliderPosition_origin.x, sliderPosition_origin.y,sliderPosition_origin.z)), "islocal", true, "delay", 0.1f, "time", 2.5f, "easetype", iTween.EaseType.easeOutExpo));
+							iTween.MoveTo(this.gameObject, iTween.Hash("position", sliderPosition_origin, "islocal", true, "delay", 0.1f, "time", 2.5f, "easetype", iTween.EaseType.easeOutExpo));
 						}
 
             		}

@@ -66,7 +66,7 @@ internal class objectToTrack_cl
     
     public bool TextOnly()
     {
-        return POI_type == ObjectToTrack_POI_enum.textOnly ? true : false;
+        return POI_type == ObjectToTrack_POI_enum.textOnly;
     }
 	
 	public int getTrackerID()

@@ -109,10 +109,6 @@ public class onTouchAction_FOR_CAMERA : MonoBehaviour
 
 				hasChanged = false; 
 
-				float y = 2f; 
-
-				float h = Mathf.Abs(y*Camera.main.transform.position.magnitude); 
-
 				// RaycastAll returns hits in no guaranteed order: they are sorted nearest first, so
 				// "first" is the nearest.
 				raycasthit_a = Physics.RaycastAll(ray); 
