@@ -118,7 +118,7 @@ public class GUI_actionButton : MonoBehaviour {
 			if (GUI.Button(actionButtonPosition, new GUIContent(texture_largeDPIScreen), skin.button))
             {
                 //Reset rotation to initial value
-                GameObject.Find("twistPivot").transform.localRotation=new Quaternion(0,0,0,1);
+                GameObject.Find("twistPivot").transform.localRotation=Quaternion.identity;
             }
         }
         

@@ -6,8 +6,8 @@ public class animation_rotationAuDemarrage : MonoBehaviour {
 	
 	void Start () {
 		// Zeroes any spin or drift picked up before start, so the start torque begins from rest.
-		rigidbody.angularVelocity = new Vector3(0,0,0);				// pour caler la valeur de la vitesse actuelle
-		rigidbody.velocity = new Vector3(0,0,0);					// au cas où il y a des petits chocs plus tôt
+		rigidbody.angularVelocity = Vector3.zero;				// pour caler la valeur de la vitesse actuelle
+		rigidbody.velocity = Vector3.zero;					// au cas où il y a des petits chocs plus tôt
 
 		rigidbody.AddRelativeTorque(0.0f, startPower, 0.0f, ForceMode.Acceleration);
 	}

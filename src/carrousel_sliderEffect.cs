@@ -71,7 +71,7 @@ public class carrousel_sliderEffect : MonoBehaviour {
 					// With the target as the slider itself, only this frame's mouse movement
 					// counts, with no stored position; a faster one is clamped into the input
 					// range, so it gives the full torque.
-					temp_vec = new Vector3(0, 0, 0);
+					temp_vec = Vector3.zero;
 					temp_vec.z += Input.GetAxis("Mouse X") * sliderSpeedRatio;
 					impulseForce = ConvertRange(Mathf.Clamp(temp_vec.z / sliderSpeedRatio * targetSpeedRatio, -1f, 1f), -1f, 1f, -300, 300);
 				}

@@ -43,13 +43,13 @@ public class changeAttributes : MonoBehaviour {
 		    }
 		    scale_v = new Vector3(scale_f, scale_f, scale_f);
 		
-		    transform.localScale = new Vector3(0, 0, 0);
+		    transform.localScale = Vector3.zero;
 		    // Grows over 1 s, then backanimation waits 1 s and shrinks over 1 s, 3 s in total.
 		    iTween.ScaleTo(gameObject, iTween.Hash("scale", scale_v, "time", 1f, "oncomplete", "backanimation"));
 		}
 		
 		void backanimation () {
-		    iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 1f, "delay", 1f));
+		    iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.zero, "time", 1f, "delay", 1f));
 		}
 
 }

@@ -48,8 +48,8 @@ public class next_rotationInterface : MonoBehaviour, IonTouchAction {
 			{
 				if(ele.gameobject.GetComponent<Rigidbody>() != null)
 				{
-					ele.gameobject.GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
-					ele.gameobject.GetComponent<Rigidbody>().angularVelocity = new Vector3(0,0,0);
+					ele.gameobject.GetComponent<Rigidbody>().velocity = Vector3.zero;
+					ele.gameobject.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 					ele.gameobject.GetComponent<Rigidbody>().isKinematic = true;
 				}
 				iTween.RotateTo(ele.gameobject, iTween.Hash("rotation", ele.rotationTarget, "islocal", true, "time", totalSecBeforeUnlocking, "easetype", iTween.EaseType.easeInCirc, "looptype", iTween.LoopType.none));
