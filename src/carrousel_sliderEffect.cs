@@ -93,7 +93,7 @@ public class carrousel_sliderEffect : MonoBehaviour {
 	/// </summary>
 	public float ConvertRange(float number, float oldRangeMin, float oldRangeMax, float newRangeMin, float newRangeMax) {
 		
-		float newNumber = newRangeMin;
+		float initialNewRangeMin = newRangeMin;
 		if (number < oldRangeMin || number > oldRangeMax)
 			return number;  
 		if (oldRangeMax < oldRangeMin || newRangeMax < newRangeMin)
@@ -153,9 +153,8 @@ public class carrousel_sliderEffect : MonoBehaviour {
 		
 		float ratio = offsetNewRange / offsetOldRange;
 		float step1 = number * ratio;
-		// newNumber holds the original new minimum, which shifts the result back into the new
-		// range.
-		float step2 = step1 + newNumber;
+		// Adding the original new minimum back shifts the result into the new range.
+		float step2 = step1 + initialNewRangeMin;
 		
 		return (step2);
 	}

@@ -229,12 +229,12 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 	 /// </summary>
 	 public float ConvertRange(float number, float oldRangeMin, float oldRangeMax, float newRangeMin, float newRangeMax)
     {
-        float preventZeroDiv = newRangeMin;
+        float initialNewRangeMin = newRangeMin;
 
-        float temp_int = 0f;
-        float temp_int2 = 0f;
+        float offsetOldRange = 0f;
+        float offsetNewRange = 0f;
 
-        float temp_int3 = 0f;
+        float offsetNumber = 0f;
 
         if (number < oldRangeMin || number > oldRangeMax) { return number; }
 
@@ -246,12 +246,12 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
 
         if (oldRangeMax <= 0)
         {
-            temp_int3 = number - oldRangeMin;
+            offsetNumber = number - oldRangeMin;
 
-            temp_int = oldRangeMin - oldRangeMax;
+            offsetOldRange = oldRangeMin - oldRangeMax;
             oldRangeMin = Mathf.Abs(oldRangeMin);
-            oldRangeMax = oldRangeMin + temp_int;
-            number = oldRangeMin + temp_int3;
+            oldRangeMax = oldRangeMin + offsetOldRange;
+            number = oldRangeMin + offsetNumber;
         }
 
         if (oldRangeMin <= 0 && oldRangeMax > 0)
@@ -259,7 +259,7 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
             number = number - oldRangeMin;
             oldRangeMax = oldRangeMax + Mathf.Abs(oldRangeMin);
             oldRangeMin = 0;
-            temp_int = oldRangeMax - oldRangeMin;
+            offsetOldRange = oldRangeMax - oldRangeMin;
             number = oldRangeMin + number;
 
         }
@@ -268,16 +268,16 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
         if (oldRangeMin > 0)
         {
             number = number - oldRangeMin;
-            temp_int = Mathf.Abs(oldRangeMin - oldRangeMax);
+            offsetOldRange = Mathf.Abs(oldRangeMin - oldRangeMax);
         }
 
         // case second range
 
         if (newRangeMax <= 0 )
         {
-            temp_int2 = newRangeMin - newRangeMax;
+            offsetNewRange = newRangeMin - newRangeMax;
             newRangeMin = Mathf.Abs(newRangeMin);
-            newRangeMax = newRangeMin + temp_int2;
+            newRangeMax = newRangeMin + offsetNewRange;
 
 
         }
@@ -286,23 +286,23 @@ public class grandeRoue_sliderEffect : MonoBehaviour {
         {
             newRangeMax = newRangeMax + Mathf.Abs(newRangeMin);
             newRangeMin = 0;
-            temp_int2 = newRangeMax - newRangeMin;
+            offsetNewRange = newRangeMax - newRangeMin;
 
         }
 
         if (newRangeMin > 0)
         {
-            temp_int2 = Mathf.Abs(newRangeMin - newRangeMax);
+            offsetNewRange = Mathf.Abs(newRangeMin - newRangeMax);
         }
 
         // conversion
 
-        var ratio = temp_int2 / temp_int;
+        var ratio = offsetNewRange / offsetOldRange;
 
         var result = number * ratio;
 
         // relace to initial point
-        var result2 = result + preventZeroDiv;
+        var result2 = result + initialNewRangeMin;
 
         return result2;
 
