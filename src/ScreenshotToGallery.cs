@@ -35,10 +35,10 @@ public class ScreenshotToGallery : MonoBehaviour
 		if (soundForCameraShutter == null) {
 			soundForCameraShutter = new AudioClip ();
 		}
-		AudioSource ag = gameObject.AddComponent<AudioSource> ();
-		ag.clip = soundForCameraShutter;
-		ag.playOnAwake = false;
-		ag.volume = 10f;
+		AudioSource audioSource = gameObject.AddComponent<AudioSource> ();
+		audioSource.clip = soundForCameraShutter;
+		audioSource.playOnAwake = false;
+		audioSource.volume = 10f;
 
 		button = transform.GetComponent<GUI_actionButton> ();
 		frameTexture = (Texture2D)Resources.Load ("UserInterface/interface_recto_pereNoel_cadre_photo");
@@ -165,16 +165,16 @@ public class ScreenshotToGallery : MonoBehaviour
 		guiTextObject.transform.position = new Vector3(0.5f, 0.5f, 1f);
 		guiTextObject.transform.parent = transform;
 		
-		GUIText guiText2 = guiTextObject.GetComponent<GUIText>();
-		guiText2.fontSize = 30;
-		guiText2.lineSpacing = 1f;
-		guiText2.tabSize = 30f;
-		guiText2.font = (Font)Resources.GetBuiltinResource(typeof(Font), "Arial.ttf");
-		guiText2.fontStyle = FontStyle.Normal;
-		guiText2.anchor = TextAnchor.MiddleCenter;
-		guiText2.alignment = TextAlignment.Center;
+		GUIText newGuiText = guiTextObject.GetComponent<GUIText>();
+		newGuiText.fontSize = 30;
+		newGuiText.lineSpacing = 1f;
+		newGuiText.tabSize = 30f;
+		newGuiText.font = (Font)Resources.GetBuiltinResource(typeof(Font), "Arial.ttf");
+		newGuiText.fontStyle = FontStyle.Normal;
+		newGuiText.anchor = TextAnchor.MiddleCenter;
+		newGuiText.alignment = TextAlignment.Center;
 
-		return guiText2;
+		return newGuiText;
 	}
 
 	IEnumerator DisplayEphemeralMessageAsGuiTextForSeconds(string message, float duration)

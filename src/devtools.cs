@@ -69,12 +69,12 @@ public class devtools : MonoBehaviour
     {
    
         int trackerID_result = 0;
-        objectToTrack_cl temp = null;
+        objectToTrack_cl newTracker = null;
 
         if(trackerID > 0) {  if(!objectToTrack_cl.isRegistered(trackerID))
                                     {  
-			                             temp = new objectToTrack_cl(textToDisplay, POI_type, propertyToTrack, objectToTrackWithMethod, method, method_arg);
-                                        trackerID_result = temp.getTrackerID();
+			                             newTracker = new objectToTrack_cl(textToDisplay, POI_type, propertyToTrack, objectToTrackWithMethod, method, method_arg);
+                                        trackerID_result = newTracker.getTrackerID();
                                      } 
 
                                else if((trackerID>0) && (trackerID <= objectToTrack_list.Count)) 
@@ -106,16 +106,16 @@ public class devtools : MonoBehaviour
 
             else
             {   
-			    temp = new objectToTrack_cl(textToDisplay, POI_type, propertyToTrack, objectToTrackWithMethod, method, method_arg); 
-                trackerID_result = temp.getTrackerID();
+			    newTracker = new objectToTrack_cl(textToDisplay, POI_type, propertyToTrack, objectToTrackWithMethod, method, method_arg); 
+                trackerID_result = newTracker.getTrackerID();
             }
                 }
 	    
 		
 		
 		// adding
-		if(temp != null)
-		    objectToTrack_list.Add(temp);
+		if(newTracker != null)
+		    objectToTrack_list.Add(newTracker);
 
         // reset full message display
 

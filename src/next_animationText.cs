@@ -6,8 +6,8 @@ public class next_animationText : MonoBehaviour
 {
 	public String Text;
 	private bool _lock_;
-	private String temp_s;
-	private int temp_index=0;
+	private String shownText;
+	private int shownLength=0;
 	private TextMesh textmesh;
 	private GameObject next_recto;
 	private GameObject next_verso;
@@ -31,17 +31,17 @@ public class next_animationText : MonoBehaviour
 		{
 			if(!_lock_)
 			{
-				if(temp_index <= Text.Length)
+				if(shownLength <= Text.Length)
 				{
-					temp_s= Text.Substring(0,temp_index);
+					shownText= Text.Substring(0,shownLength);
 				}
 				else
 				{
-					temp_s= String.Empty;
-					temp_index=0;
+					shownText= String.Empty;
+					shownLength=0;
 				}
 	
-				if(temp_index == Text.Length)
+				if(shownLength == Text.Length)
 				{
 				StartCoroutine(wait(1f));
 				}
@@ -49,8 +49,8 @@ public class next_animationText : MonoBehaviour
 				{
 					StartCoroutine(wait(0.2f));
 				}
-				temp_index++;
-				textmesh.text=temp_s;
+				shownLength++;
+				textmesh.text=shownText;
 			}
 		}
 	}

@@ -117,11 +117,11 @@ public class onTouchAction_FOR_CAMERA : MonoBehaviour
 
 				//	raycast first then, trigger action if needed 
 
-				foreach (RaycastHit ray_ in raycasthit_a) 
+				foreach (RaycastHit hit in raycasthit_a) 
 
 				{ 
 
-					objectTouched = ray_.collider.gameObject; 
+					objectTouched = hit.collider.gameObject; 
 
 					bool isInRelationObList = false; 
 

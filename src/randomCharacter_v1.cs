@@ -60,31 +60,31 @@ public class randomCharacter_v1 : MonoBehaviour
 	/// </summary>
 	private void Start ()
 	{
-		onTouchAction_FOR_CAMERA temp= transform.GetComponent<onTouchAction_FOR_CAMERA>();
+		onTouchAction_FOR_CAMERA requiredObject= transform.GetComponent<onTouchAction_FOR_CAMERA>();
 		onTouchAction_FOR_CAMERA.objectActionRelationship_class tempEntry;
-		foreach(GameObject temp2 in listObjects_inHouse)
+		foreach(GameObject character in listObjects_inHouse)
 		{
 			tempEntry= new onTouchAction_FOR_CAMERA.objectActionRelationship_class();
-			tempEntry.gameObject= temp2.transform.FindChild("Cube").gameObject;
-			temp.objectActionRelation_list.Add(tempEntry);
+			tempEntry.gameObject= character.transform.FindChild("Cube").gameObject;
+			requiredObject.objectActionRelation_list.Add(tempEntry);
 		}
-		foreach(GameObject temp2 in listObjects_onTheRoof)
+		foreach(GameObject character in listObjects_onTheRoof)
 		{
 			tempEntry= new onTouchAction_FOR_CAMERA.objectActionRelationship_class();
-			tempEntry.gameObject= temp2.transform.FindChild("Cube").gameObject;
-			temp.objectActionRelation_list.Add(tempEntry);
+			tempEntry.gameObject= character.transform.FindChild("Cube").gameObject;
+			requiredObject.objectActionRelation_list.Add(tempEntry);
 		}
-		foreach(GameObject temp2 in listObjects_throughTheWindow)
+		foreach(GameObject character in listObjects_throughTheWindow)
 		{
 			tempEntry= new onTouchAction_FOR_CAMERA.objectActionRelationship_class();
-			tempEntry.gameObject= temp2.transform.FindChild("Cube").gameObject;
-			temp.objectActionRelation_list.Add(tempEntry);
+			tempEntry.gameObject= character.transform.FindChild("Cube").gameObject;
+			requiredObject.objectActionRelation_list.Add(tempEntry);
 		}
-		foreach(GameObject temp2 in listObjects_underHouse)
+		foreach(GameObject character in listObjects_underHouse)
 		{
 			tempEntry= new onTouchAction_FOR_CAMERA.objectActionRelationship_class();
-			tempEntry.gameObject= temp2.transform.FindChild("Cube").gameObject;
-			temp.objectActionRelation_list.Add(tempEntry);
+			tempEntry.gameObject= character.transform.FindChild("Cube").gameObject;
+			requiredObject.objectActionRelation_list.Add(tempEntry);
 		}
 	}
 

@@ -20,8 +20,8 @@ public class switchOnForSeconds : MonoBehaviour, IonTouchAction
 
     bool neighborChildFound;
     Transform neighborChild;
-    string temp_name;
-    GameObject temp_gameobject;
+    string neighborName;
+    GameObject neighbor;
 
 
 	void Start () 
@@ -61,17 +61,17 @@ public class switchOnForSeconds : MonoBehaviour, IonTouchAction
         // FOR NEIGHBOR - we need to check gameobjects with a neighboring name (neighborName = "gameobjectname" + or - '_')
         // we also need the object to stay in the (1 > i_range_lower <= i_range_upper < childCount) with a while test
 
-        temp_name = this.gameObject.name;
+        neighborName = this.gameObject.name;
 
         // Pairs objects by name: "X_" looks for "X", and "X" looks for "X_".
-        if (temp_name.EndsWith("_"))
+        if (neighborName.EndsWith("_"))
         {
-            temp_name = temp_name.Substring(0, temp_name.Length - 1); // reduce lenght by 1;
-            temp_gameobject = GameObject.Find(temp_name);
+            neighborName = neighborName.Substring(0, neighborName.Length - 1); // reduce lenght by 1;
+            neighbor = GameObject.Find(neighborName);
 
-            while ((!searchOnce || neighborChildFound) && (temp_gameobject != null && temp_gameobject.transform.childCount > 0 && j < temp_gameobject.transform.childCount))
+            while ((!searchOnce || neighborChildFound) && (neighbor != null && neighbor.transform.childCount > 0 && j < neighbor.transform.childCount))
             {
-                neighborChild = temp_gameobject.transform.GetChild(j++);
+                neighborChild = neighbor.transform.GetChild(j++);
 
                 if (neighborChild.name == "Sparkle Rising_Grande roue_nacelles blanches")
                 {
@@ -86,12 +86,12 @@ public class switchOnForSeconds : MonoBehaviour, IonTouchAction
         }
         else
         {
-            temp_name = temp_name + "_";
-            temp_gameobject = GameObject.Find(temp_name);
+            neighborName = neighborName + "_";
+            neighbor = GameObject.Find(neighborName);
 
-            while ((!searchOnce || neighborChildFound) && (temp_gameobject != null && temp_gameobject.transform.childCount > 0 && j < temp_gameobject.transform.childCount))
+            while ((!searchOnce || neighborChildFound) && (neighbor != null && neighbor.transform.childCount > 0 && j < neighbor.transform.childCount))
             {
-                neighborChild = temp_gameobject.transform.GetChild(j++);
+                neighborChild = neighbor.transform.GetChild(j++);
 
                 if (neighborChild.name == "Sparkle Rising_Grande roue_nacelles blanches")
                 {
