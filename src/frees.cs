@@ -8,7 +8,7 @@ public class frees : MonoBehaviour
 {
 
     [System.Serializable]
-    public class st
+    public class objectToFree_class
      {
         // real enity
         public GameObject obj;
@@ -21,7 +21,7 @@ public class frees : MonoBehaviour
     }
 
 
-    public System.Collections.Generic.List<st> objList = new System.Collections.Generic.List<st>();
+    public System.Collections.Generic.List<objectToFree_class> objList = new System.Collections.Generic.List<objectToFree_class>();
 
     // devtools trackers instances
     System.Collections.Generic.List<int> devtoolsTrackersID = new System.Collections.Generic.List<int>();

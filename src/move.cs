@@ -4,13 +4,13 @@ using System.Collections.Generic;
 public class move : MonoBehaviour {
 
 	[System.Serializable]
-	public class st
+	public class objectToFree_class
 	{
 		public GameObject obj;
 		public bool free;
 	}
 
-	public List<st> objList = new List<st>();
+	public List<objectToFree_class> objList = new List<objectToFree_class>();
 	private List<int> devtoolsTrackersID = new List<int>();
 
 	void Start () {
@@ -21,7 +21,7 @@ public class move : MonoBehaviour {
 
 		// All entries share tracker id slot 0. The id returned by devtools is stored back for the
 		// next call.
-		foreach (st ele in objList)
+		foreach (objectToFree_class ele in objList)
 		{
 			if(ele.obj != null)
 			{

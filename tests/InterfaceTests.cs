@@ -167,7 +167,7 @@ public class InterfaceTests : Scene
         move panel = new GameObject("move").AddComponent<move>();
         foreach (string name in new[] { "jaune", "orange", "violet" })
         {
-            panel.objList.Add(new move.st { obj = new GameObject(name) });
+            panel.objList.Add(new move.objectToFree_class { obj = new GameObject(name) });
         }
         Player.Frame();
         Assert.Equal("violet : \tAR controlled\r\n", DebugText());
@@ -190,7 +190,7 @@ public class InterfaceTests : Scene
             GameObject ride = new GameObject(name);
             ride.transform.parent = card.transform;
             ride.transform.localPosition = Vector3.zero;
-            panel.objList.Add(new frees.st { obj = ride, parent = card });
+            panel.objList.Add(new frees.objectToFree_class { obj = ride, parent = card });
         }
         GameObject yellow = panel.objList[0].obj;
         QCARBehaviour qcar = arCamera.GetComponent<QCARBehaviour>();
